@@ -14,6 +14,7 @@ public class BecomeAdPlugin : MonoBehaviour {
 	public static string DOMAIN_7DAY							= "A00001";
 	public static string DOMAIN_21G								= "A00002";
 	public static string DOMAIN_QUIZ							= "A00003";
+	public static string DOMAIN_JALTEVIO						= "A00004";
 	private static string BecomeAd_Free = "BecomeAd_Free";
 
 	public bool isInitSuccess = false;	

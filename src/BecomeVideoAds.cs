@@ -44,7 +44,7 @@ public class BecomeVideoAds : MonoBehaviour {
 		
 	}
 	
-	public void showUnityAd(bool _isMultiAd)
+	public void showUnityAd(bool _isMultiAd = false)
 	{	
 		
 		// Remembered so the SmaAd failure popup can be suppressed for multi-ad requests.
@@ -93,7 +93,7 @@ public class BecomeVideoAds : MonoBehaviour {
 			
 	}
 	
-	public void showGmoAd(bool _isMultiAd)	{
+	public void showGmoAd(bool _isMultiAd = false)	{
 		isMultiAd = _isMultiAd;
 		// This only queries availability. Playback starts in OnSmaAdVideoCanPlayVideo.
 		SmaAdVideoPlugin.Instance.CanPlayVideo();

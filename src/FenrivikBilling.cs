@@ -229,7 +229,7 @@ public class FenrivikBilling :MonoBehaviour
 				MonoSingleton<StartMain> .Instance.titleView.viewGoldUI();
 				if (string.Equals(product.product_id,InAppProducts[3]))
 				{
-					PelraRaPlugin.Instance.setAdFree();
+					BecomeAdPlugin.Instance.setAdFree();
 				}
 				else if (string.Equals(product.product_id, InAppProducts[4]))
 				{

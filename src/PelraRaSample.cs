@@ -4,7 +4,7 @@ public class PelraRaSample : MonoBehaviour
 {
 	void Start()
 	{
-		PelraRaPlugin.Instance.initAd("YOUR_APP_KEY", "YOUR_APP_SECRET", PelraRaPlugin.DOMAIN_7DAY);
+		BecomeAdPlugin.Instance.initAd("YOUR_APP_KEY", "YOUR_APP_SECRET", BecomeAdPlugin.DOMAIN_7DAY);
 	}
 
 	void Update()
@@ -14,12 +14,12 @@ public class PelraRaSample : MonoBehaviour
 
 	void OnEnable()
 	{
-		PelraRaPlugin.InitAdComplete += initAdComplete;
+		BecomeAdPlugin.InitAdComplete += initAdComplete;
 	}
 	
 	void OnDisable()
 	{
-		PelraRaPlugin.InitAdComplete -= initAdComplete;
+		BecomeAdPlugin.InitAdComplete -= initAdComplete;
 	}
 
 	void initAdComplete(bool flag)
@@ -33,32 +33,32 @@ public class PelraRaSample : MonoBehaviour
 		
 		if (GUILayout.Button ("getAlertData", GUILayout.Height(100))) 
 		{
-			Debug.Log("aaa : " + PelraRaPlugin.Instance.getAlertData());
+			Debug.Log("aaa : " + BecomeAdPlugin.Instance.getAlertData());
 		}
 		
 		if (GUILayout.Button ("getCPMData", GUILayout.Height(100))) 
 		{
-			Debug.Log("aaa : " + PelraRaPlugin.Instance.getCPMData());
+			Debug.Log("aaa : " + BecomeAdPlugin.Instance.getCPMData());
 		}
 		
 		if (GUILayout.Button ("getLiveCPMData", GUILayout.Height(100))) 
 		{
-			Debug.Log("aaa : " + PelraRaPlugin.Instance.getLiveCPMData());
+			Debug.Log("aaa : " + BecomeAdPlugin.Instance.getLiveCPMData());
 		}
 		
 		if (GUILayout.Button ("getAppsData", GUILayout.Height(100))) 
 		{
-			Debug.Log("aaa : " + PelraRaPlugin.Instance.getAppsData());
+			Debug.Log("aaa : " + BecomeAdPlugin.Instance.getAppsData());
 		}
 		
 		if (GUILayout.Button ("getOfferwall", GUILayout.Height(100))) 
 		{
-			Debug.Log("aaa : " + PelraRaPlugin.Instance.getOfferwall());
+			Debug.Log("aaa : " + BecomeAdPlugin.Instance.getOfferwall());
 		}
 		
 		if (GUILayout.Button ("getOfferwallVersion", GUILayout.Height(100))) 
 		{
-			Debug.Log("aaa : " + PelraRaPlugin.Instance.getOfferwallVersion());
+			Debug.Log("aaa : " + BecomeAdPlugin.Instance.getOfferwallVersion());
 		}
 
 		if (GUILayout.Button ("showBannerMain", GUILayout.Height(100))) 
@@ -71,22 +71,22 @@ public class PelraRaSample : MonoBehaviour
 		
 		if (GUILayout.Button ("hideBanner", GUILayout.Height(100))) 
 		{
-			PelraRaPlugin.Instance.hideBanner();
+			BecomeAdPlugin.Instance.hideBanner();
 		}
 
 		if (GUILayout.Button ("send twitter", GUILayout.Height(100))) 
 		{
-			PelraRaPlugin.Instance.sendTwitter("test");
+			BecomeAdPlugin.Instance.sendTwitter("test");
 		}
 		
 		if (GUILayout.Button ("send twitterscreenshot", GUILayout.Height(100))) 
 		{
-			PelraRaPlugin.Instance.sendTwitterScreenshot("test");
+			BecomeAdPlugin.Instance.sendTwitterScreenshot("test");
 		}
 		
 		if (GUILayout.Button ("show Toast", GUILayout.Height(100))) 
 		{
-			PelraRaPlugin.Instance.showToast("test");
+			BecomeAdPlugin.Instance.showToast("test");
 		}
 		
 		GUILayout.EndArea();

@@ -86,7 +86,7 @@ public class Popup : EventManagerSingleTone<Popup> {
 	/// objName must match one of the names in checkGameObject. An unknown name, or a slot left
 	/// unassigned, returns before anything is pushed, so no callback will ever fire for it.
 	/// </summary>
-	public void OpenPopUP(string objName, string text, CALLBACK callback, object caller, bool twoBtn = false) {
+	public void OpenPopUP(string objName, string text = null, CALLBACK callback = null, object caller = null, bool twoBtn = false) {
 		checkGameobject = checkGameObject(objName);
 		if (checkGameobject == null) {
 			return ;		

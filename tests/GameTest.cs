@@ -1,0 +1,40 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts on an empty engine with its own data folder and the game's statics reset.</summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+    protected GameTest()
+    {
+        Debug.Output = TextWriter.Null;
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+        EngineHost.Reset(DataPath);
+        AudioController.Reset();
+        Prime31.GoogleIAB.ResetForTest();
+        StartMain.serverTime = string.Empty;
+        StartMain.serverTimeFlag = false;
+        Episode_Event.mNowSceneData = default(Episode_Event.SCENE_DATA);
+    }
+
+    protected static PlayerPrefsManager Prefs { get { return MonoSingleton<PlayerPrefsManager>.Instance; } }
+
+    protected static SceneManager Scenes { get { return MonoSingleton<SceneManager>.Instance; } }
+
+    /// <summary>Runs frames until the scene manager has no action left.</summary>
+    protected static void Settle(float seconds = 3f)
+    {
+        EngineHost.RunFor(seconds);
+    }
+
+    public virtual void Dispose()
+    {
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+        if (Directory.Exists(DataPath)) Directory.Delete(DataPath, true);
+    }
+}

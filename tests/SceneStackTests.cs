@@ -1,0 +1,117 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 2: the scene stack and the back key.</summary>
+public class SceneStackTests : GameTest
+{
+    readonly Dictionary<string, int> loads = new Dictionary<string, int>();
+
+    public SceneStackTests()
+    {
+        foreach (string name in new[] { "scene_a", "scene_b", "scene_c" })
+        {
+            string sceneName = name;
+            loads[sceneName] = 0;
+            EngineHost.RegisterScene(sceneName, () =>
+            {
+                loads[sceneName]++;
+                GameObject root = new GameObject(sceneName, typeof(Scene));
+                GameObject layer = new GameObject("layer");
+                layer.transform.parent = root.transform;
+                layer.SetActive(false);
+                layer.AddComponent<Layer>();
+                return root;
+            });
+        }
+    }
+
+    void Do(SceneManager.ACTION action, string name = null, Dictionary<string, object> data = null)
+    {
+        Assert.True(Scenes.action(action, name, data));
+        Settle(1f);
+    }
+
+    [Fact]
+    public void PushHidesPopShowsReplaceDestroysAndDataIsHandedOn()
+    {
+        Do(SceneManager.ACTION.ACTION_PUSH, "scene_a");
+        GameObject a = GameObject.Find("scene_a");
+        Do(SceneManager.ACTION.ACTION_PUSH, "scene_b", new Dictionary<string, object> { { "episode", 3 } });
+
+        Assert.Equal("scene_b", Scenes.lastSceneName());
+        Assert.False(a.activeSelf);
+        Assert.Equal(3, Scenes.lastScene().getData("episode"));
+
+        Do(SceneManager.ACTION.ACTION_REPLACE, "scene_c");
+        Assert.Null(GameObject.Find("scene_b"));
+        Assert.Equal("scene_c", Scenes.lastSceneName());
+
+        Do(SceneManager.ACTION.ACTION_POP);
+        Assert.Null(GameObject.Find("scene_c"));
+        Assert.Same(a, GameObject.Find("scene_a"));
+        Assert.Equal(1, loads["scene_a"]);
+        Assert.False(Scenes.mIsLoading);
+    }
+
+    [Fact]
+    public void PopForNameUnwindsToTheNamedScene()
+    {
+        Do(SceneManager.ACTION.ACTION_PUSH, "scene_a");
+        Do(SceneManager.ACTION.ACTION_PUSH, "scene_b");
+        Do(SceneManager.ACTION.ACTION_PUSH, "scene_c");
+
+        Do(SceneManager.ACTION.ACTION_POPFORNAME, "scene_a");
+
+        Assert.Equal("scene_a", Scenes.lastSceneName());
+        Assert.NotNull(GameObject.Find("scene_a"));
+        Assert.Null(GameObject.Find("scene_b"));
+        Assert.Null(GameObject.Find("scene_c"));
+        Assert.Equal(1, loads["scene_a"]);
+    }
+
+    [Fact]
+    public void BackClosesTheOpenLayerBeforeItPopsAndExitsOnTheLastScene()
+    {
+        bool exited = false;
+        Scenes.onExit = () => exited = true;
+        Do(SceneManager.ACTION.ACTION_PUSH, "scene_a");
+        Do(SceneManager.ACTION.ACTION_PUSH, "scene_b");
+        GameObject layer = GameObject.Find("scene_b").transform.FindChild("layer").gameObject;
+        layer.SetActive(true);
+        Assert.Equal(1, Scenes.lastScene().getLayerCount());
+
+        Input.PressKey(KeyCode.Escape);
+        Settle(1f);
+        Assert.False(layer.activeSelf);
+        Assert.Equal("scene_b", Scenes.lastSceneName());
+
+        Input.PressKey(KeyCode.Escape);
+        Settle(1f);
+        Assert.Equal("scene_a", Scenes.lastSceneName());
+        Assert.False(exited);
+
+        Input.PressKey(KeyCode.Escape);
+        Settle(1f);
+        Assert.True(exited);
+        Assert.Equal("scene_a", Scenes.lastSceneName());
+    }
+
+    [Fact]
+    public void OneActionAtATime()
+    {
+        Do(SceneManager.ACTION.ACTION_PUSH, "scene_a");
+
+        Assert.True(Scenes.action(SceneManager.ACTION.ACTION_PUSH, "scene_b"));
+        Assert.False(Scenes.action(SceneManager.ACTION.ACTION_PUSH, "scene_c"));
+        EngineHost.Frame();
+        Assert.True(Scenes.mIsLoading);
+        Assert.True(Scenes.action(SceneManager.ACTION.ACTION_REPLACE, "scene_c"));
+        Settle(1f);
+
+        Assert.Equal(1, loads["scene_b"]);
+        Assert.Null(GameObject.Find("scene_b"));
+        Assert.Equal("scene_c", Scenes.lastSceneName());
+        Assert.False(GameObject.Find("scene_a") != null);
+    }
+}
