@@ -1,0 +1,201 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 5 and 8: the prologue and story playback through StoryManager.</summary>
+public class StoryTests : GameTest
+{
+    MainScene main;
+
+    public StoryTests()
+    {
+        main = MainScene.Build();
+        MainScene.AddPopup(main.Popup.gameObject, "FestivalReward", "boxGroup/comment:UILabel", "boxGroup/lookItemBox", "boxGroup/goldItemBox/name:UILabel");
+        main.Popup.FestivalReward = main.Popup.transform.FindChild("FestivalReward").gameObject;
+        EngineHost.RegisterScene("scene_prologue", StoryRig.Prologue);
+        EngineHost.RegisterScene("scene_episode", StoryRig.Episode);
+        EngineHost.RegisterScene("scene_home", () => new GameObject("scene_home", typeof(Scene)));
+        EngineHost.RegisterScene("scene_intro_main", () => new GameObject("scene_intro_main", typeof(Scene)));
+        Assert.True(EngineHost.RunUntil(() => GameObject.Find("scene_splash") != null && !Scenes.mIsLoading, 30f));
+    }
+
+    static GameObject Button(string name) { return new GameObject(name); }
+
+    static StoryManager Story(string scene) { return GameObject.Find(scene).GetComponentsInChildren<StoryManager>(true)[0]; }
+
+    void Open(string scene, params string[] under)
+    {
+        foreach (string name in under) { Assert.True(Scenes.action(SceneManager.ACTION.ACTION_PUSH, name)); Settle(2f); }
+        Assert.True(Scenes.action(SceneManager.ACTION.ACTION_PUSH, scene));
+        Settle(2f);
+    }
+
+    [Fact]
+    public void ProloguePlaysItsRowsSavesTheNameAndGoesHome()
+    {
+        Scenes.action(SceneManager.ACTION.ACTION_PUSH, "scene_prologue");
+        Settle(2f);
+        Prologue_Event prologue = GameObject.Find("scene_prologue").GetComponent<Prologue_Event>();
+        StoryManager story = Story("scene_prologue");
+        Assert.Equal("The first morning at a new school.", story.uiLabelTalk.text);
+
+        prologue.OnClick(Button("next"));
+        Settle(1f);
+        Assert.True(prologue.gObjOriginal.activeSelf);
+        prologue.uiInputUserName.value = "Mika";
+        prologue.inputUserName();
+        Settle(2f);
+        Assert.False(prologue.gObjOriginal.activeSelf);
+        Assert.Equal("Mika", Prefs.getPrefsString(Prefs.USER_NAME));
+        Assert.Equal("Nice to meet you, Mika.", story.uiLabelTalk.text);
+        Assert.Equal("倉持　瑛太", story.uiLabelName.text);
+
+        prologue.OnClick(Button("next"));
+        Settle(1f);
+        Assert.True(prologue.gObjIDCard.activeSelf);
+        Assert.Equal(Localization.Get("MAN_IDCARD_PROFILE_2"), prologue.gObjIDCard.transform.FindChild("box/profile").GetComponent<UILabel>().text);
+
+        prologue.OnClick(Button("IDCardClose"));
+        Settle(2f);
+        Assert.Equal(1, Prefs.getPrefsInt(Prefs.EPISODE_NO));
+        Assert.Equal("scene_home", Scenes.lastSceneName());
+        Assert.Null(GameObject.Find("scene_prologue"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    Episode_Event StartEpisode(int manNo = 1, int episodeNo = 1)
+    {
+        Episode_Event.mNowSceneData = Episode_Event.SCENE_DATA.EPISODE;
+        Episode_Event.mDataManNo = manNo;
+        Episode_Event.mSelectEpisodeNo = episodeNo;
+        Open("scene_episode", "scene_home");
+        return GameObject.Find("scene_episode").GetComponent<Episode_Event>();
+    }
+
+    [Fact]
+    public void EpisodeChoiceAddsCharmIsSavedAndTheEndSavesProgress()
+    {
+        Prefs.setPrefsInt(Prefs.EPISODE_NO, 1);
+        Episode_Event episode = StartEpisode();
+        StoryManager story = Story("scene_episode");
+        Assert.Equal("Walk home with me, " + StartMain.USER_NAME + "?", story.uiLabelTalk.text);
+
+        episode.OnClick(Button("next"));
+        Settle(1f);
+        Assert.True(story.gObjSelectGroup.activeSelf);
+        Assert.False(episode.gObjNext.GetComponent<BoxCollider2D>().enabled);
+        episode.OnClick(story.gObjSelectGroup.transform.FindChild("select_2").gameObject);
+        Settle(1f);
+        Assert.Equal("2_10", Prefs.getPrefsString(Prefs.EPISOCE_CHOICE + "_1"));
+        Assert.Equal("+10", episode.gObjHeart.transform.FindChild("txt").GetComponent<UILabel>().text);
+        Assert.Equal("Then let us go.", story.uiLabelTalk.text);
+
+        for (int row = 4; row <= 6; row++) { episode.OnClick(Button("next")); Settle(3f); }
+        Assert.True(Prefs.getPrefsBoolean(Prefs.MINICUT + "_1_1"));
+        episode.OnClick(story.gObjSelectGroup.transform.FindChild("select_3").gameObject);
+        Settle(1f);
+        episode.OnClick(Button("next"));
+        Settle(2f);
+
+        Assert.Equal(14, Prefs.getPrefsInt(Prefs.CHARM_SCORE + "_1"));
+        Assert.Equal(2, Prefs.getPrefsInt(Prefs.EPISODE_NO));
+        Assert.True(Prefs.getPrefsBoolean(Prefs.MAN_EVERYDAY + "_1"));
+        Assert.Equal(string.Empty, Prefs.getPrefsString(Prefs.EPISOCE_CHOICE + "_1"));
+        Assert.True(episode.gObjEverydayPanel.activeSelf);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void RestartResumesAfterTheSavedChoiceWithItsCharm()
+    {
+        Prefs.setPrefsString(Prefs.EPISOCE_CHOICE + "_1", "2_10");
+        Episode_Event episode = StartEpisode();
+        StoryManager story = Story("scene_episode");
+        Assert.Equal("Then let us go.", story.uiLabelTalk.text);
+
+        episode.storyEnd();
+        Assert.Equal(10, Prefs.getPrefsInt(Prefs.CHARM_SCORE + "_1"));
+    }
+
+    [Fact]
+    public void SkipStopsAtTheNextChoice()
+    {
+        Episode_Event episode = StartEpisode();
+        StoryManager story = Story("scene_episode");
+
+        episode.OnClick(Button("skip"));
+        Settle(2f);
+
+        Assert.True(story.gObjSelectGroup.activeSelf);
+        Assert.Equal("Only if you carry my bag.", story.gObjSelectGroup.transform.FindChild("select_2/txt").GetComponent<UILabel>().text);
+    }
+
+    [Fact]
+    public void DateEndMarksTheDateClearedForThatMan()
+    {
+        Episode_Event.mNowSceneData = Episode_Event.SCENE_DATA.DATE;
+        Episode_Event.mDataManNo = 1;
+        Episode_Event.mSelectDateNo = 1;
+        Episode_Event.mJoinSceneName = "scene_date_marble";
+        Open("scene_episode", "scene_home");
+        Episode_Event episode = GameObject.Find("scene_episode").GetComponent<Episode_Event>();
+        StoryManager story = Story("scene_episode");
+
+        episode.OnClick(Button("next"));
+        Settle(1f);
+        Assert.True(story.gObjIllust.activeSelf);
+        Assert.True(Prefs.getPrefsBoolean(Prefs.DATE_ILLUST + "_1"));
+        for (int i = 0; i < 2; i++) { episode.OnClick(Button("next")); Settle(2f); }
+
+        Assert.True(Prefs.getPrefsBoolean(Prefs.DATE_CLEAR + "_1_1"));
+        Assert.True(Prefs.getPrefsBoolean(Prefs.DATE_ENTER + "_1_1"));
+        Assert.Equal("scene_home", Scenes.lastSceneName());
+    }
+
+    [Theory]
+    [InlineData(350, true, 1, "グランプリ")]
+    [InlineData(350, false, 2, "2位")]
+    [InlineData(250, false, 2, "2位")]
+    [InlineData(150, false, 3, "3位")]
+    [InlineData(100, false, 4, "ランク外")]
+    public void FestivalRanksByLookCharmAndGirlItems(int lookCharm, bool ownsItem, int rank, string rankText)
+    {
+        Prefs.setPrefsBoolean(Prefs.FESTIVAL_START, true);
+        Prefs.setPrefsInt(Prefs.LOOK_CHARM_SCORE, lookCharm);
+        if (ownsItem) Prefs.setPrefsBoolean(Prefs.GIRL_ITEM + "_2_3", true);
+        Episode_Event.mNowSceneData = Episode_Event.SCENE_DATA.FESTIVAL;
+        Open("scene_episode", "scene_home");
+        Episode_Event episode = GameObject.Find("scene_episode").GetComponent<Episode_Event>();
+
+        Assert.Equal(rankText, episode.gObjFestivalLabel.text);
+        Assert.Equal("The contest results are in.", Story("scene_episode").uiLabelTalk.text);
+        if (rank < 4)
+        {
+            episode.festivalRewardOpenPopUp();
+            Assert.True(main.Popup.FestivalReward.activeSelf);
+        }
+        Assert.Equal(rank == 1, Prefs.getPrefsBoolean(Prefs.GIRL_ITEM + "_5_1"));
+        Assert.Equal(rank == 2 ? 300 : rank == 3 ? 200 : 0, Prefs.getPrefsGold());
+    }
+
+    [Fact]
+    public void EndingResetsProgressAndReturnsToTheTitle()
+    {
+        Prefs.setPrefsInt(Prefs.EPISODE_NO, 11);
+        Prefs.setPrefsInt(Prefs.CHARM_SCORE + "_1", 300);
+        Episode_Event.mNowSceneData = Episode_Event.SCENE_DATA.ENDING;
+        Episode_Event.mDataManNo = 1;
+        Episode_Event.mHappyEndingFlag = true;
+        Open("scene_episode", "scene_intro_main", "scene_home");
+        Episode_Event episode = GameObject.Find("scene_episode").GetComponent<Episode_Event>();
+
+        for (int i = 0; i < 2; i++) { episode.OnClick(Button("next")); Settle(1f); }
+        Settle(12f);
+
+        Assert.Equal(0, Prefs.getPrefsInt(Prefs.EPISODE_NO));
+        Assert.Equal(0, Prefs.getPrefsInt(Prefs.CHARM_SCORE + "_1"));
+        Assert.Equal(1, Prefs.getPrefsInt(Prefs.EPISODE_PLAY_COUNT));
+        Assert.True(Prefs.getPrefsBoolean(Prefs.ENDING_MAN + "_0"));
+        Assert.Equal("scene_intro_main", Scenes.lastSceneName());
+    }
+}
