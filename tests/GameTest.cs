@@ -20,6 +20,15 @@ public abstract class GameTest : IDisposable
         StartMain.serverTime = string.Empty;
         StartMain.serverTimeFlag = false;
         Episode_Event.mNowSceneData = default(Episode_Event.SCENE_DATA);
+        ForgetDownloadedBundles();
+    }
+
+    /// <summary>The bundles AssetBundleManager keeps for the app's lifetime, forgotten as at a new start.</summary>
+    protected static void ForgetDownloadedBundles()
+    {
+        var held = (System.Collections.IDictionary)typeof(AssetBundleManager)
+            .GetField("dictAssetBundles", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+        held.Clear();
     }
 
     protected static PlayerPrefsManager Prefs { get { return MonoSingleton<PlayerPrefsManager>.Instance; } }

@@ -106,15 +106,12 @@ namespace UnityEngine
             public float repeat;
         }
 
-        /// <summary>Forgets every object, coroutine and invoke, resets time, input and the application's
-        /// records, and points the data folder (PlayerPrefs, cache, saved images) at dataPath.</summary>
+        /// <summary>Destroys every object (OnDisable, OnDestroy, as when the player unloads them), forgets
+        /// coroutines and invokes, resets time, input and the application's records, and points the data folder (PlayerPrefs, cache, saved images) at dataPath.</summary>
         public static void Reset(string dataPath)
         {
-            foreach (GameObject go in objects.ToArray())
-            {
-                go.destroyed = true;
-                foreach (Component c in go.components) c.destroyed = true;
-            }
+            foreach (GameObject go in objects.ToArray().Reverse())
+                if (go.transform.parent == null) DestroyNow(go);
             objects.Clear();
             coroutines.Clear();
             destroyQueue.Clear();
@@ -227,7 +224,7 @@ namespace UnityEngine
             if (obj.destroyed) return;
             if (obj is GameObject go)
             {
-                foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
+                foreach (Transform child in go.transform.children.ToArray().Reverse()) DestroyNow(child.gameObject);
                 bool active = go.activeInHierarchy;
                 foreach (Component c in go.components.ToArray())
                 {

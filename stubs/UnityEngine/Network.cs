@@ -67,7 +67,9 @@ namespace UnityEngine
             catch (Exception ex) { mError = ex.GetBaseException().Message; }
         }
 
-        public bool isDone { get { return task.IsCompleted; } }
+        /// <summary>A request to this machine is answered within the frame that asks: asking waits for it
+        /// (at most 15 s), so runs do not depend on how fast frames go.</summary>
+        public bool isDone { get { WaitUntilDone(); return task.IsCompleted; } }
         public float progress { get { return isDone ? 1f : 0f; } }
         public void WaitUntilDone() { try { task.Wait(TimeSpan.FromSeconds(15)); } catch (AggregateException) { } }
         public string error { get { WaitUntilDone(); return isDone ? mError : "timeout"; } }
