@@ -21,6 +21,7 @@ public abstract class GameTest : IDisposable
         StartMain.serverTimeFlag = false;
         Episode_Event.mNowSceneData = default(Episode_Event.SCENE_DATA);
         ForgetDownloadedBundles();
+        FenrivikBilling.productList.Clear();
     }
 
     /// <summary>The bundles AssetBundleManager keeps for the app's lifetime, forgotten as at a new start.</summary>
