@@ -21,6 +21,7 @@ public class Popup : EventManagerSingleTone<Popup> {
 	public GameObject Coupon;
 	public GameObject CouponReward;
 	public GameObject GoldEvent;
+	public GameObject KakaoYellow;
 	
 	public GameObject BuyGold;
 	public GameObject BuyLook;
@@ -281,6 +282,7 @@ public class Popup : EventManagerSingleTone<Popup> {
 		if ("Coupon".Equals(objName)) { return Coupon; }
 		if ("CouponReward".Equals(objName)) { return CouponReward; }
 		if ("GoldEvent".Equals(objName)) { return GoldEvent; }
+		if ("KakaoYellow".Equals(objName)) { return KakaoYellow; }
 		
 		if ("BuyGold".Equals(objName)) { return BuyGold; }
 		if ("BuyLook".Equals(objName)) { return BuyLook; }
