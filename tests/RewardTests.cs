@@ -93,12 +93,13 @@ public class RewardTests : GameTest
     [Fact]
     public void ASingleVideoAdPays200AndSetsTheNextCheckTime()
     {
+        int played = SmaAdVideoPlugin.Instance.PlayedCount;
         BecomeVideoAds.Instance.showGmoAd();
 
         Assert.Equal(200, Prefs.getPrefsGold());
         Assert.True(main.Popup.Notice.activeSelf);
         Assert.Equal("2026-12-15 00:00:00", Prefs.getPrefsString(Prefs.VIDEO_AD_KEY));
-        Assert.Equal(1, SmaAdVideoPlugin.Instance.PlayedCount);
+        Assert.Equal(played + 1, SmaAdVideoPlugin.Instance.PlayedCount);
     }
 
     [Fact]

@@ -112,6 +112,12 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects.ToArray().Reverse())
                 if (go.transform.parent == null) DestroyNow(go);
+            // Objects that OnDisable or OnDestroy made on the way out go too.
+            foreach (GameObject go in objects)
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
             objects.Clear();
             coroutines.Clear();
             destroyQueue.Clear();

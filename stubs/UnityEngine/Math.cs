@@ -38,6 +38,7 @@ namespace UnityEngine
         public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
         {
             t = Math.Clamp(t, 0f, 1f);
+            if (t >= 1f) return b;
             float ma = a.magnitude, mb = b.magnitude;
             if (ma < 1e-5f || mb < 1e-5f) return Lerp(a, b, t);
             Vector3 na = a * (1f / ma), nb = b * (1f / mb);

@@ -1,0 +1,61 @@
+using System;
+using StandInServer;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The main scene booted to the splash with the stand-in server and its bundles, the
+/// popups the screens open, and plain roots for the scenes they go to.</summary>
+public abstract class ScreenTest : GameTest
+{
+    protected readonly GameServer Server = new GameServer();
+    protected readonly MainScene Main;
+
+    protected ScreenTest()
+    {
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", Server.Url);
+        Main = MainScene.Build();
+        GameObject popups = Main.Popup.gameObject;
+        foreach (string name in new[] { "Attend", "Tip", "BuyGold", "DateMarbleStart", "DateMarbleDice", "DateMarbleGold" })
+            typeof(Popup).GetField(name).SetValue(Main.Popup, MainScene.AddPopup(popups, name));
+        Main.Popup.FestivalStart = MainScene.AddPopup(popups, "FestivalStart", "boxGroup/comment:UILabel");
+        Main.Popup.EpisodeSelect = MainScene.AddPopup(popups, "EpisodeSelect", "boxGroup/profile:UISprite", "boxGroup/comment1:UILabel");
+        Main.Popup.BuyLook = MainScene.AddPopup(popups, "BuyLook", "boxGroup/itemBox/set", "boxGroup/itemBox/item:UISprite", "boxGroup/itemBox/name:UILabel", "boxGroup/itemBox/charm:UILabel", "boxGroup/itemBox/price/txt:UILabel");
+        Main.Popup.BuyManItemAnswer = MainScene.AddPopup(popups, "BuyManItemAnswer", "boxGroup/answerItemBox/item:UISprite", "boxGroup/answerItemBox/name:UILabel", "boxGroup/answerItemBox/price/txt:UILabel");
+        Main.Popup.BuyManItemLook = MainScene.AddPopup(popups, "BuyManItemLook", "boxGroup/lookItemBox/item:UISprite", "boxGroup/lookItemBox/name:UILabel", "boxGroup/lookItemBox/price/txt:UILabel");
+        Main.Popup.DateMarbleNextPrev = MainScene.AddPopup(popups, "DateMarbleNextPrev", "boxGroup/next", "boxGroup/prev", "boxGroup/comment:UILabel");
+        Main.Popup.DateMarbleNextPrev.AddComponent<DateMarbleNextPrev_Event>();
+        foreach (string name in new[] { "scene_splash", "scene_home", "scene_episode", "scene_episode_select", "scene_ending_select", "scene_date_marble", "scene_intro_main", "scene_prologue" })
+        {
+            string sceneName = name;
+            EngineHost.RegisterScene(sceneName, () => new GameObject(sceneName, typeof(Scene)));
+        }
+        Assert.True(EngineHost.RunUntil(() => GameObject.Find("scene_splash") != null && !Scenes.mIsLoading, 30f));
+        Main.StartMain.StartCoroutine(MonoSingleton<LoadAssetBundle>.Instance.StartDownLoad(false));
+        Settle(0.5f);
+        Scenes.mIsLoading = false;
+        StartMain.serverTime = "2026-12-14 15:42:07";
+    }
+
+    public override void Dispose()
+    {
+        Server.Dispose();
+        base.Dispose();
+    }
+
+    /// <summary>Pushes a scene built by its loader and lets it start.</summary>
+    protected T Open<T>(string sceneName, Func<GameObject> loader) where T : Component
+    {
+        EngineHost.RegisterScene(sceneName, loader);
+        Assert.True(Scenes.action(SceneManager.ACTION.ACTION_PUSH, sceneName));
+        Settle(2f);
+        return GameObject.Find(sceneName)?.GetComponent<T>();
+    }
+
+    protected static GameObject Button(string name) { return new GameObject(name); }
+
+    protected string NoticeText { get { return Main.Popup.Notice.transform.FindChild("boxGroup/comment").GetComponent<UILabel>().text; } }
+
+    protected void Yes() { Main.Popup.OnClick(Button("yes")); }
+
+    protected static bool Shown(Component root, string path) { return root.transform.FindChild(path).gameObject.activeSelf; }
+}
