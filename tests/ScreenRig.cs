@@ -16,7 +16,7 @@ public static class ScreenRig
         return item;
     }
 
-    static GameObject Girl(GameObject parent, string path)
+    public static GameObject Girl(GameObject parent, string path)
     {
         GameObject go = Child(parent, path, typeof(Girl));
         Girl girl = go.GetComponent<Girl>();

@@ -89,14 +89,7 @@ public static class StoryRig
         root.SetActive(false);
         Episode_Event episode = root.AddComponent<Episode_Event>();
         episode.mStoryManager = StoryManager(root);
-        GameObject girl = Child(root, "girl", typeof(Girl));
-        Girl g = girl.GetComponent<Girl>();
-        g.hair = Child(girl, "hair", typeof(UISprite));
-        g.faces = new[] { Child(girl, "face1", typeof(UISprite)), Child(girl, "face2", typeof(UISprite)) };
-        g.clothes_top = Child(girl, "top", typeof(UISprite));
-        g.clothes_pants = Child(girl, "pants", typeof(UISprite));
-        g.accessory = Child(girl, "accessory", typeof(UISprite));
-        episode.gObjGirl = girl;
+        episode.gObjGirl = ScreenRig.Girl(root, "girl");
         episode.gObjFestivalLabel = Child(root, "festivalLabel", typeof(UILabel)).GetComponent<UILabel>();
         episode.gObjContentsPanel = Child(root, "contents");
         episode.gObjEverydayPanel = Child(root, "everyday");
