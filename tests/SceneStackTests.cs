@@ -29,7 +29,7 @@ public class SceneStackTests : GameTest
     void Do(SceneManager.ACTION action, string name = null, Dictionary<string, object> data = null)
     {
         Assert.True(Scenes.action(action, name, data));
-        Settle(1f);
+        Settle(2f);
     }
 
     [Fact]
@@ -95,6 +95,29 @@ public class SceneStackTests : GameTest
         Settle(1f);
         Assert.True(exited);
         Assert.Equal("scene_a", Scenes.lastSceneName());
+    }
+
+    [Fact]
+    public void BackDuringAnEpisodeAsksBeforeLeavingTheStory()
+    {
+        MainScene main = MainScene.Build();
+        EngineHost.RegisterScene("scene_home", () => new GameObject("scene_home", typeof(Scene)));
+        EngineHost.RegisterScene("scene_episode", () => new GameObject("scene_episode", typeof(Scene)));
+        Assert.True(EngineHost.RunUntil(() => GameObject.Find("scene_splash") != null && !Scenes.mIsLoading, 30f));
+        Do(SceneManager.ACTION.ACTION_PUSH, "scene_home");
+        Do(SceneManager.ACTION.ACTION_PUSH, "scene_episode");
+        Episode_Event.mNowSceneData = Episode_Event.SCENE_DATA.EPISODE;
+        Scenes.mEpisodeFlag = false;
+
+        Input.PressKey(KeyCode.Escape);
+        Settle(1f);
+        Assert.Equal(Localization.Get("STORY_END-ALERT"), main.Popup.Notice.transform.FindChild("boxGroup/comment").GetComponent<UILabel>().text);
+        Assert.Equal("scene_episode", Scenes.lastSceneName());
+
+        main.Popup.OnClick(new GameObject("yes"));
+        Settle(2f);
+        Assert.Equal("scene_home", Scenes.lastSceneName());
+        Assert.Null(GameObject.Find("scene_episode"));
     }
 
     [Fact]

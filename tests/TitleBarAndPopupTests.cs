@@ -69,6 +69,8 @@ public class TitleBarAndPopupTests : GameTest
         StartMain.serverTime = "2026-12-14 10:00:00";
         main.TitleView.OnClick(new GameObject("free2"));
         Assert.Equal(200, Prefs.getPrefsGold());
+        main.TitleView.OnClick(new GameObject("free1"));
+        Assert.Equal(400, Prefs.getPrefsGold());
 
         Scenes.mIsLoading = true;
         main.TitleView.OnClick(new GameObject("back"));
