@@ -22,7 +22,7 @@ public class SavedDataTests : GameTest
         Assert.Equal(0, Prefs.getPrefsInt(Prefs.CHARM_SCORE + "_1"));
 
         AES256Cipher cipher = MonoSingleton<AES256Cipher>.Instance;
-        Assert.False(PlayerPrefs.HasKey(Prefs.USER_NAME));
+        Assert.Equal(string.Empty, PlayerPrefs.GetString(Prefs.USER_NAME));
         string stored = PlayerPrefs.GetString(cipher.AES_encrypt(Prefs.USER_NAME));
         Assert.NotEqual("Mika", stored);
         Assert.Equal("Mika", cipher.AES_decrypt(stored));

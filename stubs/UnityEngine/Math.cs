@@ -69,8 +69,6 @@ namespace UnityEngine
             return Axis(new Vector3(0, 1, 0), e.y) * Axis(new Vector3(1, 0, 0), e.x) * Axis(new Vector3(0, 0, 1), e.z);
         }
 
-        public static Quaternion Euler(float x, float y, float z) { return Euler(new Vector3(x, y, z)); }
-
         static Quaternion Axis(Vector3 axis, float degrees)
         {
             double half = degrees * Math.PI / 360.0;

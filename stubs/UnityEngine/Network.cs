@@ -74,7 +74,6 @@ namespace UnityEngine
         public void WaitUntilDone() { try { task.Wait(TimeSpan.FromSeconds(15)); } catch (AggregateException) { } }
         public string error { get { WaitUntilDone(); return isDone ? mError : "timeout"; } }
         public string text { get { WaitUntilDone(); return data == null ? string.Empty : System.Text.Encoding.UTF8.GetString(data); } }
-        public byte[] bytes { get { WaitUntilDone(); return data ?? new byte[0]; } }
 
         public AssetBundle assetBundle
         {
@@ -110,12 +109,6 @@ namespace UnityEngine
         }
 
         public static bool IsVersionCached(string url, int version) { return File.Exists(FileFor(url, version)); }
-
-        public static bool CleanCache()
-        {
-            if (Directory.Exists(Folder)) Directory.Delete(Folder, true);
-            return true;
-        }
 
         internal static byte[] Read(string url, int version)
         {

@@ -215,7 +215,7 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         Transform mParent;
@@ -281,9 +281,6 @@ namespace UnityEngine
             get { return mParent == null ? localRotation : mParent.rotation * localRotation; }
         }
 
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
-
         /// <summary>Finds a child by name, or a descendant by a path of names separated by '/'.</summary>
         public Transform Find(string path)
         {
@@ -300,7 +297,5 @@ namespace UnityEngine
         }
 
         public Transform FindChild(string name) { return Find(name); }
-
-        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
     }
 }
