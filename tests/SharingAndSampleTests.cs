@@ -136,9 +136,9 @@ public class SampleTests : GameTest
         EngineHost.RunFor(1f);
 
         Assert.Equal("log\nComponent started! sample [7]", gui.GetComponent<GUIText>().text);
-        MyObject data = new MyObject { gold = 5, puzzles = new System.Collections.Generic.List<int> { 1, 2 } };
-        Assert.Equal(5, data.gold);
-        Assert.Equal(0, data.cash);
+        var puzzles = new System.Collections.Generic.List<int> { 1, 2 };
+        MyObject data = new MyObject { puzzles = puzzles };
+        puzzles.Add(3);
         Assert.Equal(new[] { 1, 2 }, data.puzzles);
         Assert.Empty(EngineHost.Exceptions);
     }
