@@ -13,7 +13,7 @@ public class BootTests : GameTest
         EngineHost.RegisterScene("scene_splash", () => new GameObject("scene_splash", typeof(SplashScript)));
         EngineHost.RegisterScene("scene_intro_main", () => new GameObject("scene_intro_main", typeof(Intro_Main)));
         MainScene main = MainScene.Build();
-        Assert.True(EngineHost.RunUntil(() => GameObject.Find("scene_splash") != null && !Scenes.mIsLoading, 30f));
+        RunToSplash();
         return main;
     }
 

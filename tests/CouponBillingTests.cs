@@ -1,17 +1,15 @@
 using System;
-using StandInServer;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Jobs 15 and 17: buying gold and packs through the billing stand-in and server, and coupons.</summary>
 public class CouponBillingTests : GameTest
 {
-    readonly GameServer server = new GameServer();
     readonly MainScene main;
 
     public CouponBillingTests()
     {
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+        StartServer();
         main = MainScene.Build();
         GameObject popups = main.Popup.gameObject;
         main.Popup.Coupon = MainScene.AddPopup(popups, "Coupon", "boxGroup/input:UIInput");
@@ -25,12 +23,6 @@ public class CouponBillingTests : GameTest
             buyGold.gObjBillingItems[i] = MainScene.Child(main.Popup.BuyGold, "boxGroup/item_" + i + "/Label", typeof(UILabel)).transform.parent.gameObject;
         foreach (GameObject item in buyGold.gObjBillingItems) MainScene.Child(item, "price/Label", typeof(UILabel));
         EngineHost.RunFor(0.5f);
-    }
-
-    public override void Dispose()
-    {
-        server.Dispose();
-        base.Dispose();
     }
 
     string NoticeText { get { return main.Popup.Notice.transform.FindChild("boxGroup/comment").GetComponent<UILabel>().text; } }

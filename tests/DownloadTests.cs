@@ -30,7 +30,7 @@ public class DownloadTests : GameTest
         EngineHost.RegisterScene("scene_prologue", () => new GameObject("scene_prologue", typeof(Scene)));
         EngineHost.RegisterScene("scene_home", () => new GameObject("scene_home", typeof(Scene)));
         main = MainScene.Build();
-        Assert.True(EngineHost.RunUntil(() => GameObject.Find("scene_splash") != null && !Scenes.mIsLoading, 30f));
+        RunToSplash();
         GameObject.Find("scene_splash").GetComponent<SplashScript>().goNextScene();
         Settle();
     }

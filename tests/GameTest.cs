@@ -51,14 +51,30 @@ public abstract class GameTest : IDisposable
 
     protected static SceneManager Scenes { get { return MonoSingleton<SceneManager>.Instance; } }
 
-    /// <summary>Runs frames until the scene manager has no action left.</summary>
+    /// <summary>Runs the boot until the ad start-up has pushed the splash and the push is done.</summary>
+    protected static void RunToSplash()
+    {
+        Assert.True(EngineHost.RunUntil(() => GameObject.Find("scene_splash") != null && !Scenes.mIsLoading, 30f));
+    }
+
+    /// <summary>Runs frames for a span of game time, long enough for a scene action to finish.</summary>
     protected static void Settle(float seconds = 3f)
     {
         EngineHost.RunFor(seconds);
     }
 
+    StandInServer.GameServer server;
+
+    /// <summary>Starts the stand-in game server on a free port and points the game's server hosts at it.</summary>
+    protected void StartServer()
+    {
+        server = new StandInServer.GameServer();
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+    }
+
     public virtual void Dispose()
     {
+        server?.Dispose();
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
         if (Directory.Exists(DataPath)) Directory.Delete(DataPath, true);
     }

@@ -1,18 +1,16 @@
 using System;
-using StandInServer;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Job 18: options and sound.</summary>
 public class OptionsTests : GameTest
 {
-    readonly GameServer server = new GameServer();
     readonly MainScene main;
     readonly Option_Event option;
 
     public OptionsTests()
     {
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+        StartServer();
         main = MainScene.Build();
         GameObject popup = MainScene.AddPopup(main.Popup.gameObject, "Option", "boxGroup/bgm/icon:UISprite", "boxGroup/effect/icon:UISprite", "boxGroup/name:UIInput");
         main.Popup.Option = popup;
@@ -23,12 +21,6 @@ public class OptionsTests : GameTest
         EngineHost.Frame();
         main.StartMain.StartCoroutine(MonoSingleton<LoadAssetBundle>.Instance.StartDownLoad(false));
         EngineHost.RunFor(0.5f);
-    }
-
-    public override void Dispose()
-    {
-        server.Dispose();
-        base.Dispose();
     }
 
     [Fact]

@@ -103,7 +103,7 @@ public class SceneStackTests : GameTest
         MainScene main = MainScene.Build();
         EngineHost.RegisterScene("scene_home", () => new GameObject("scene_home", typeof(Scene)));
         EngineHost.RegisterScene("scene_episode", () => new GameObject("scene_episode", typeof(Scene)));
-        Assert.True(EngineHost.RunUntil(() => GameObject.Find("scene_splash") != null && !Scenes.mIsLoading, 30f));
+        RunToSplash();
         Do(SceneManager.ACTION.ACTION_PUSH, "scene_home");
         Do(SceneManager.ACTION.ACTION_PUSH, "scene_episode");
         Episode_Event.mNowSceneData = Episode_Event.SCENE_DATA.EPISODE;

@@ -1,5 +1,4 @@
 using System;
-using StandInServer;
 using UnityEngine;
 using Xunit;
 
@@ -7,12 +6,11 @@ using Xunit;
 /// popups the screens open, and plain roots for the scenes they go to.</summary>
 public abstract class ScreenTest : GameTest
 {
-    protected readonly GameServer Server = new GameServer();
     protected readonly MainScene Main;
 
     protected ScreenTest()
     {
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", Server.Url);
+        StartServer();
         Main = MainScene.Build();
         GameObject popups = Main.Popup.gameObject;
         foreach (string name in new[] { "Attend", "Tip", "BuyGold", "DateMarbleStart", "DateMarbleDice", "DateMarbleGold" })
@@ -29,17 +27,11 @@ public abstract class ScreenTest : GameTest
             string sceneName = name;
             EngineHost.RegisterScene(sceneName, () => new GameObject(sceneName, typeof(Scene)));
         }
-        Assert.True(EngineHost.RunUntil(() => GameObject.Find("scene_splash") != null && !Scenes.mIsLoading, 30f));
+        RunToSplash();
         Main.StartMain.StartCoroutine(MonoSingleton<LoadAssetBundle>.Instance.StartDownLoad(false));
         Settle(0.5f);
         Scenes.mIsLoading = false;
         StartMain.serverTime = "2026-12-14 15:42:07";
-    }
-
-    public override void Dispose()
-    {
-        Server.Dispose();
-        base.Dispose();
     }
 
     /// <summary>Pushes a scene built by its loader and lets it start.</summary>

@@ -1,30 +1,22 @@
 using System.IO;
-using StandInServer;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Job 22: sharing on the story scene, saved images, and the label and iOS message helpers.</summary>
 public class SharingTests : GameTest
 {
-    readonly GameServer server = new GameServer();
     readonly MainScene main;
     Episode_Event episode;
 
     public SharingTests()
     {
-        System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+        StartServer();
         main = MainScene.Build();
         EngineHost.RegisterScene("scene_episode", StoryRig.Episode);
-        Assert.True(EngineHost.RunUntil(() => GameObject.Find("scene_splash") != null && !Scenes.mIsLoading, 30f));
+        RunToSplash();
         main.StartMain.StartCoroutine(MonoSingleton<LoadAssetBundle>.Instance.StartDownLoad(false));
         Settle(0.5f);
         Scenes.mIsLoading = false;
-    }
-
-    public override void Dispose()
-    {
-        server.Dispose();
-        base.Dispose();
     }
 
     void OpenDate()

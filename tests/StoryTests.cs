@@ -16,7 +16,7 @@ public class StoryTests : GameTest
         EngineHost.RegisterScene("scene_episode", StoryRig.Episode);
         EngineHost.RegisterScene("scene_home", () => new GameObject("scene_home", typeof(Scene)));
         EngineHost.RegisterScene("scene_intro_main", () => new GameObject("scene_intro_main", typeof(Scene)));
-        Assert.True(EngineHost.RunUntil(() => GameObject.Find("scene_splash") != null && !Scenes.mIsLoading, 30f));
+        RunToSplash();
     }
 
     static GameObject Button(string name) { return new GameObject(name); }

@@ -23,7 +23,6 @@ namespace UnityEngine
     public interface IEngineWaitable
     {
         bool isDone { get; }
-        void WaitUntilDone();
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -413,7 +412,7 @@ namespace UnityEngine
             if (co.lastFrame == frameCount) return false;
             if (w is WaitForSeconds) return Time.time + 0.0001f >= co.resumeTime;
             if (w is Coroutine other) return other.done || other.stopped;
-            if (w is IEngineWaitable waitable) { waitable.WaitUntilDone(); return waitable.isDone; }
+            if (w is IEngineWaitable waitable) return waitable.isDone;
             return true;
         }
 

@@ -71,8 +71,8 @@ namespace UnityEngine
         /// (at most 15 s), so runs do not depend on how fast frames go.</summary>
         public bool isDone { get { WaitUntilDone(); return task.IsCompleted; } }
         public float progress { get { return isDone ? 1f : 0f; } }
-        public void WaitUntilDone() { try { task.Wait(TimeSpan.FromSeconds(15)); } catch (AggregateException) { } }
-        public string error { get { WaitUntilDone(); return isDone ? mError : "timeout"; } }
+        void WaitUntilDone() { try { task.Wait(TimeSpan.FromSeconds(15)); } catch (AggregateException) { } }
+        public string error { get { return isDone ? mError : "timeout"; } }
         public string text { get { WaitUntilDone(); return data == null ? string.Empty : System.Text.Encoding.UTF8.GetString(data); } }
 
         public AssetBundle assetBundle

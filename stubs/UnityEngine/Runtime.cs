@@ -146,8 +146,6 @@ namespace UnityEngine
             onComplete?.Invoke();
             isDone = true;
         }
-
-        void IEngineWaitable.WaitUntilDone() { }
     }
 
     public static class Application
