@@ -36,6 +36,18 @@ public partial class SceneManager
             }
             case ACTION.ACTION_PUSH:
             {
+                // The shown scene is destroyed and its name stays on the stack, so a return loads it
+                // again and its Start runs afresh.
+                GameObject current = null;
+                if(mSceneManager.Count > 0)
+                    current = GameObject.Find(mSceneManager.Peek());
+                mSceneManager.Push(sceneName);
+                yield return StartCoroutine(pushSceneForCoroutine(current, sceneName, TYPE_DESTROY, datas));
+                break;
+            }
+            case ACTION.ACTION_PUSHFORADD:
+            {
+                // The shown scene is kept hidden in mSceneTemp, and a return reactivates it.
                 GameObject current = null;
                 if(mSceneManager.Count > 0)
                 {
@@ -45,12 +57,6 @@ public partial class SceneManager
                 }
                 mSceneManager.Push(sceneName);
                 yield return StartCoroutine(pushSceneForCoroutine(current, sceneName, TYPE_INACTIVE, datas));
-                break;
-            }
-            case ACTION.ACTION_PUSHFORADD:
-            {
-                mSceneManager.Push(sceneName);
-                yield return StartCoroutine(pushSceneForCoroutine(null, sceneName, TYPE_INACTIVE, datas));
                 break;
             }
             case ACTION.ACTION_REPLACE:
@@ -67,21 +73,12 @@ public partial class SceneManager
                 if(mSceneManager.Count < 2)
                     break;
 
+                // A kept scene under the top is reactivated; otherwise the top is destroyed and the
+                // scene under it loaded again by name.
                 GameObject current = GameObject.Find(mSceneManager.Pop());
                 string underName = mSceneManager.Peek();
-                if(mSceneTemp.ContainsKey(underName))
-                {
-                    yield return StartCoroutine(pushSceneForCoroutine(current, underName, TYPE_ACTIVE, datas));
-                }
-                else if(GameObject.Find(underName) != null)
-                {
-                    // A scene added on top (PUSHFORADD) left the one under it showing.
-                    Destroy(current);
-                }
-                else
-                {
-                    yield return StartCoroutine(pushSceneForCoroutine(current, underName, TYPE_DESTROY, datas));
-                }
+                int type = mSceneTemp.ContainsKey(underName) ? TYPE_ACTIVE : TYPE_DESTROY;
+                yield return StartCoroutine(pushSceneForCoroutine(current, underName, type, datas));
                 break;
             }
             case ACTION.ACTION_POPFORNAME:

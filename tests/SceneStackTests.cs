@@ -7,6 +7,13 @@ public class SceneStackTests : GameTest
 {
     readonly Dictionary<string, int> loads = new Dictionary<string, int>();
 
+    /// <summary>Counts the Start calls of a scene's root object.</summary>
+    class Started : MonoBehaviour
+    {
+        public int count;
+        void Start() { count++; }
+    }
+
     public SceneStackTests()
     {
         foreach (string name in new[] { "scene_a", "scene_b", "scene_c" })
@@ -16,7 +23,7 @@ public class SceneStackTests : GameTest
             EngineHost.RegisterScene(sceneName, () =>
             {
                 loads[sceneName]++;
-                GameObject root = new GameObject(sceneName, typeof(Scene));
+                GameObject root = new GameObject(sceneName, typeof(Scene), typeof(Started));
                 GameObject layer = new GameObject("layer");
                 layer.transform.parent = root.transform;
                 layer.SetActive(false);
@@ -33,14 +40,15 @@ public class SceneStackTests : GameTest
     }
 
     [Fact]
-    public void PushHidesPopShowsReplaceDestroysAndDataIsHandedOn()
+    public void PushDestroysAndReturnLoadsAgainReplaceDestroysAndDataIsHandedOn()
     {
         Do(SceneManager.ACTION.ACTION_PUSH, "scene_a");
         GameObject a = GameObject.Find("scene_a");
         Do(SceneManager.ACTION.ACTION_PUSH, "scene_b", new Dictionary<string, object> { { "episode", 3 } });
 
         Assert.Equal("scene_b", Scenes.lastSceneName());
-        Assert.False(a.activeSelf);
+        Assert.True(a == null);
+        Assert.Null(GameObject.Find("scene_a"));
         Assert.Equal(3, Scenes.lastScene().getData("episode"));
 
         Do(SceneManager.ACTION.ACTION_REPLACE, "scene_c");
@@ -49,9 +57,30 @@ public class SceneStackTests : GameTest
 
         Do(SceneManager.ACTION.ACTION_POP);
         Assert.Null(GameObject.Find("scene_c"));
+        Assert.Equal(2, loads["scene_a"]);
+        Assert.Equal(1, GameObject.Find("scene_a").GetComponent<Started>().count);
+        Assert.False(Scenes.mIsLoading);
+    }
+
+    [Fact]
+    public void PushForAddKeepsTheSceneHiddenAndAReturnShowsTheSameObject()
+    {
+        Do(SceneManager.ACTION.ACTION_PUSH, "scene_a");
+        GameObject a = GameObject.Find("scene_a");
+        Do(SceneManager.ACTION.ACTION_PUSHFORADD, "scene_b");
+        Assert.False(a.activeSelf);
+
+        Do(SceneManager.ACTION.ACTION_POP);
+        Assert.Same(a, GameObject.Find("scene_a"));
+        Assert.True(a.activeSelf);
+        Assert.Null(GameObject.Find("scene_b"));
+
+        Do(SceneManager.ACTION.ACTION_PUSHFORADD, "scene_b");
+        Do(SceneManager.ACTION.ACTION_PUSH, "scene_c");
+        Do(SceneManager.ACTION.ACTION_POPFORNAME, "scene_a");
         Assert.Same(a, GameObject.Find("scene_a"));
         Assert.Equal(1, loads["scene_a"]);
-        Assert.False(Scenes.mIsLoading);
+        Assert.Equal(1, a.GetComponent<Started>().count);
     }
 
     [Fact]
@@ -64,10 +93,10 @@ public class SceneStackTests : GameTest
         Do(SceneManager.ACTION.ACTION_POPFORNAME, "scene_a");
 
         Assert.Equal("scene_a", Scenes.lastSceneName());
-        Assert.NotNull(GameObject.Find("scene_a"));
+        Assert.Equal(1, GameObject.Find("scene_a").GetComponent<Started>().count);
         Assert.Null(GameObject.Find("scene_b"));
         Assert.Null(GameObject.Find("scene_c"));
-        Assert.Equal(1, loads["scene_a"]);
+        Assert.Equal(2, loads["scene_a"]);
     }
 
     [Fact]

@@ -43,6 +43,14 @@ public abstract class ScreenTest : GameTest
         return GameObject.Find(sceneName)?.GetComponent<T>();
     }
 
+    /// <summary>Pops the top scene and gives the scene under it, loaded again by its loader.</summary>
+    protected static T Pop<T>(string sceneName) where T : Component
+    {
+        Assert.True(Scenes.action(SceneManager.ACTION.ACTION_POP));
+        Settle(2f);
+        return GameObject.Find(sceneName)?.GetComponent<T>();
+    }
+
     protected static GameObject Button(string name) { return new GameObject(name); }
 
     protected string NoticeText { get { return Main.Popup.Notice.transform.FindChild("boxGroup/comment").GetComponent<UILabel>().text; } }

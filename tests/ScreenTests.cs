@@ -349,8 +349,7 @@ public class EpisodeSelectTests : ScreenTest
         Assert.Equal(2, Episode_Event.mDataManNo);
         Assert.Equal(4, Episode_Event.mSelectEpisodeNo);
 
-        Scenes.action(SceneManager.ACTION.ACTION_POP);
-        Settle(2f);
+        select = Pop<Episode_Select_Event>("scene_episode_select");
         select.OnClick(select.transform.FindChild("items/item_date/on").gameObject);
         Settle(2f);
         Assert.Equal("scene_date_marble", Scenes.lastSceneName());
@@ -601,8 +600,7 @@ public class AlbumTests : ScreenTest
         Assert.Equal(2, Episode_Event.mSelectDateNo);
         Assert.Equal("scene_album", Episode_Event.mJoinSceneName);
 
-        Scenes.action(SceneManager.ACTION.ACTION_POP);
-        Settle(2f);
+        album = Pop<Elbum_Event>("scene_album");
         album.OnClick(album.gObjProfileList[1].transform.FindChild("illustGroup/ending_2").gameObject);
         album.gObjIllust.GetComponent<ObjectOnOff>().ObjectOff();
         album.OnClick(Button("story"));
