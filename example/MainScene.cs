@@ -30,6 +30,7 @@ public class MainScene
         Child(root, "WWWNetwork", typeof(WWWNetwork));
         BecomeAdPlugin adPlugin = Child(root, "BecomeAdPlugin", typeof(BecomeAdPlugin)).GetComponent<BecomeAdPlugin>();
         adPlugin.TestLabel = Child(adPlugin.gameObject, "TestLabel", typeof(UILabel)).GetComponent<UILabel>();
+        adPlugin.banner = Child(adPlugin.gameObject, "banner", typeof(ZuckBanner)).GetComponent<ZuckBanner>();
         Child(root, "BecomeVideoAds", typeof(BecomeVideoAds));
         FenrivikBilling billing = Child(root, "FenrivikBilling", typeof(FenrivikBilling)).GetComponent<FenrivikBilling>();
         billing.AOS_PackageName = "com.example.app";
@@ -38,7 +39,7 @@ public class MainScene
 
         GameObject popupRoot = Child(root, "Popup", typeof(Popup));
         scene.Popup = popupRoot.GetComponent<Popup>();
-        scene.Popup.Notice = AddPopup(popupRoot, "Notice", "boxGroup/comment:UILabel", "boxGroup/btnGroup/one", "boxGroup/btnGroup/two");
+        BuildPopups(scene.Popup);
 
         GameObject titleBar = Child(root, "TitleView", typeof(TitleView));
         scene.TitleView = titleBar.GetComponent<TitleView>();
@@ -50,6 +51,7 @@ public class MainScene
         Child(scene.TitleView.gObjEvent, "kakao");
         scene.TitleView.gObjOption = Child(titleBar, "option");
         scene.TitleView.m_PopupRoot = popupRoot;
+        scene.TitleView.m_PremiumGold = GoldPackPrefab();
         scene.TitleView.m_HideObject = new GameObject[0];
 
         GameObject main = Child(root, "StartMain", typeof(StartMain));
@@ -59,9 +61,77 @@ public class MainScene
         scene.StartMain.titleView = scene.TitleView;
         scene.StartMain.mMainCamera = camera.GetComponent<Camera>();
         scene.StartMain.gObjClickParticle = clickParticle;
+        scene.StartMain.mGoldEventEvent = scene.Popup.GoldEvent.GetComponent<GoldEvent_Event>();
 
         root.SetActive(true);
         return scene;
+    }
+
+    /// <summary>Each popup that Popup names, with the children that OpenPopUP and the popup's own
+    /// script read.</summary>
+    static void BuildPopups(Popup popup)
+    {
+        GameObject root = popup.gameObject;
+        popup.Notice = AddPopup(root, "Notice", "boxGroup/comment:UILabel", "boxGroup/btnGroup/one", "boxGroup/btnGroup/two");
+        popup.Tip = AddPopup(root, "Tip");
+        popup.Attend = AddPopup(root, "Attend");
+        popup.CouponReward = AddPopup(root, "CouponReward");
+        popup.KakaoYellow = AddPopup(root, "KakaoYellow");
+        popup.DateMarbleStart = AddPopup(root, "DateMarbleStart");
+        popup.DateMarbleDice = AddPopup(root, "DateMarbleDice");
+        popup.DateMarbleGold = AddPopup(root, "DateMarbleGold");
+        popup.FestivalStart = AddPopup(root, "FestivalStart", "boxGroup/comment:UILabel");
+        popup.FestivalReward = AddPopup(root, "FestivalReward", "boxGroup/comment:UILabel", "boxGroup/lookItemBox", "boxGroup/goldItemBox/name:UILabel");
+        popup.EpisodeSelect = AddPopup(root, "EpisodeSelect", "boxGroup/profile:UISprite", "boxGroup/comment1:UILabel");
+        popup.BuyLook = AddPopup(root, "BuyLook", "boxGroup/itemBox/set", "boxGroup/itemBox/item:UISprite", "boxGroup/itemBox/name:UILabel", "boxGroup/itemBox/charm:UILabel", "boxGroup/itemBox/price/txt:UILabel");
+        popup.BuyManItemAnswer = AddPopup(root, "BuyManItemAnswer", "boxGroup/answerItemBox/item:UISprite", "boxGroup/answerItemBox/name:UILabel", "boxGroup/answerItemBox/price/txt:UILabel");
+        popup.BuyManItemLook = AddPopup(root, "BuyManItemLook", "boxGroup/lookItemBox/item:UISprite", "boxGroup/lookItemBox/name:UILabel", "boxGroup/lookItemBox/price/txt:UILabel");
+        popup.DateMarbleNextPrev = AddPopup(root, "DateMarbleNextPrev", "boxGroup/next", "boxGroup/prev", "boxGroup/comment:UILabel");
+        popup.DateMarbleNextPrev.AddComponent<DateMarbleNextPrev_Event>();
+
+        popup.Option = AddPopup(root, "Option", "boxGroup/bgm/icon:UISprite", "boxGroup/effect/icon:UISprite", "boxGroup/name:UIInput");
+        Option_Event option = popup.Option.AddComponent<Option_Event>();
+        option.gObjBgm = Child(popup.Option, "boxGroup/bgm", typeof(UISprite));
+        option.gObjEffect = Child(popup.Option, "boxGroup/effect", typeof(UISprite));
+        option.uiInputUserName = Child(popup.Option, "boxGroup/name").GetComponent<UIInput>();
+
+        popup.Coupon = AddPopup(root, "Coupon", "boxGroup/input:UIInput");
+        popup.Coupon.AddComponent<Coupon_Event>().uInput = Child(popup.Coupon, "boxGroup/input").GetComponent<UIInput>();
+
+        popup.BuyGold = AddPopup(root, "BuyGold");
+        BuyGold_Event buyGold = popup.BuyGold.AddComponent<BuyGold_Event>();
+        buyGold.m_HideObject = new GameObject[0];
+        buyGold.gObjBillingItems = new GameObject[6];
+        for (int i = 0; i < 6; i++)
+        {
+            buyGold.gObjBillingItems[i] = Child(popup.BuyGold, "boxGroup/item_" + i);
+            Child(buyGold.gObjBillingItems[i], "Label", typeof(UILabel));
+            Child(buyGold.gObjBillingItems[i], "price/Label", typeof(UILabel));
+        }
+
+        popup.GoldEvent = AddPopup(root, "GoldEvent");
+        GoldEvent_Event gold = popup.GoldEvent.AddComponent<GoldEvent_Event>();
+        gold.items = new GameObject[5];
+        for (int i = 1; i <= 5; i++)
+        {
+            gold.items[i - 1] = Child(popup.GoldEvent, "boxGroup/item" + i);
+            Child(gold.items[i - 1], "join_" + i);
+            Child(gold.items[i - 1], "success").SetActive(false);
+        }
+        gold.m_AlreadyShareObj = Child(popup.GoldEvent, "boxGroup/alreadyShared");
+    }
+
+    /// <summary>The premium gold pack prefab that TitleView instantiates: shown once a server day
+    /// unless "not today" is ticked.</summary>
+    static Popup_PremiumInApp_Gold GoldPackPrefab()
+    {
+        GameObject prefabs = new GameObject("prefabs");
+        prefabs.SetActive(false);
+        Popup_PremiumInApp_Gold pack = Child(prefabs, "PremiumGold", typeof(Popup_PremiumInApp_Gold)).GetComponent<Popup_PremiumInApp_Gold>();
+        pack.m_NotShowCheckBox = Child(pack.gameObject, "notShow");
+        pack.m_PrefKey = "PremiumGold";
+        typeof(ConditionPopup).GetField("isOneDayPop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(pack, true);
+        return pack;
     }
 
     /// <summary>A popup as Popup.OpenPopUP reads it: a background with its alpha tween, a box group

@@ -24,7 +24,7 @@ public static class Program
         MainScene main = MainScene.Build();
 
         string shownScene = null, shownTime = null;
-        bool splashDone = false;
+        bool splashDone = false, adsStarted = false;
         while (Time.time < seconds)
         {
             EngineHost.Frame();
@@ -32,6 +32,8 @@ public static class Program
             GameObject splash = GameObject.Find("scene_splash");
             if (shownTime == null && StartMain.serverTime != string.Empty)
                 Console.WriteLine(Stamp() + "server time bound: " + (shownTime = StartMain.serverTime));
+            if (!adsStarted && BecomeAdPlugin.Instance.isInitSuccess)
+                Console.WriteLine(Stamp() + "ad start-up succeeded: " + (adsStarted = true));
             string top = sceneManager.mIsLoading ? null : TopScene(sceneManager);
             if (top != null && top != shownScene)
             {
@@ -41,6 +43,8 @@ public static class Program
                 Console.WriteLine(Stamp() + "title bar: " + (bar.gameObject.activeSelf ? "shown" : "hidden") + ", gold " + bar.goldTxt.text
                     + ", back " + bar.gObjBack.activeSelf + ", free " + bar.gObjFree.activeSelf + ", gold button " + bar.gObjGold.activeSelf
                     + ", event " + bar.gObjEvent.activeSelf + ", option " + bar.gObjOption.activeSelf);
+                Console.WriteLine(Stamp() + "ads: front ad shown and closed " + BC21ADLib.IsClosedADFront + ", icon " + BC21ADLib.IsIconShown
+                    + ", banner shown " + BecomeAdPlugin.Instance.banner.IsShown);
             }
             if (!splashDone && splash != null && !sceneManager.mIsLoading)
             {

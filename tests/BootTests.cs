@@ -25,7 +25,7 @@ public class BootTests : GameTest
         using GameServer server = new GameServer();
         MainScene main = Boot(server.Url);
 
-        Assert.False(BecomeAdPlugin.Instance.isInitSuccess);
+        Assert.True(BecomeAdPlugin.Instance.isInitSuccess);
         Assert.Equal("scene_splash", Scenes.lastSceneName());
         Assert.True(Math.Abs((ServerTime() - DateTime.Now).TotalSeconds) < 30);
 
@@ -46,6 +46,8 @@ public class BootTests : GameTest
         Assert.False(main.TitleView.gObjBack.activeSelf);
         Assert.True(main.TitleView.gObjEvent.activeSelf);
         Assert.True(main.TitleView.gObjOption.activeSelf);
+        Assert.True(BC21ADLib.IsClosedADFront);
+        Assert.True(BecomeAdPlugin.Instance.banner.IsShown);
 
         // The title screen is the only scene on the stack: back there exits the game.
         int ends = BC21ADLib.EndRequests;

@@ -11,17 +11,6 @@ public class CouponBillingTests : GameTest
     {
         StartServer();
         main = MainScene.Build();
-        GameObject popups = main.Popup.gameObject;
-        main.Popup.Coupon = MainScene.AddPopup(popups, "Coupon", "boxGroup/input:UIInput");
-        main.Popup.Coupon.AddComponent<Coupon_Event>().uInput = main.Popup.Coupon.transform.FindChild("boxGroup/input").GetComponent<UIInput>();
-        main.Popup.CouponReward = MainScene.AddPopup(popups, "CouponReward");
-        main.Popup.BuyGold = MainScene.AddPopup(popups, "BuyGold");
-        BuyGold_Event buyGold = main.Popup.BuyGold.AddComponent<BuyGold_Event>();
-        buyGold.m_HideObject = new GameObject[0];
-        buyGold.gObjBillingItems = new GameObject[6];
-        for (int i = 0; i < 6; i++)
-            buyGold.gObjBillingItems[i] = MainScene.Child(main.Popup.BuyGold, "boxGroup/item_" + i + "/Label", typeof(UILabel)).transform.parent.gameObject;
-        foreach (GameObject item in buyGold.gObjBillingItems) MainScene.Child(item, "price/Label", typeof(UILabel));
         EngineHost.RunFor(0.5f);
     }
 
@@ -90,23 +79,9 @@ public class CouponBillingTests : GameTest
         Assert.Equal("33000", main.TitleView.goldTxt.text);
     }
 
-    Popup_PremiumInApp_Gold GoldPackPrefab()
-    {
-        GameObject holder = new GameObject("prefabs");
-        holder.SetActive(false);
-        GameObject prefab = MainScene.Child(holder, "PremiumGold", typeof(Popup_PremiumInApp_Gold));
-        MainScene.Child(prefab, "notShow");
-        Popup_PremiumInApp_Gold pack = prefab.GetComponent<Popup_PremiumInApp_Gold>();
-        pack.m_NotShowCheckBox = prefab.transform.FindChild("notShow").gameObject;
-        pack.m_PrefKey = "PremiumGold";
-        typeof(ConditionPopup).GetField("isOneDayPop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(pack, true);
-        return pack;
-    }
-
     [Fact]
     public void TheGoldPackBoughtStopsOfferingItself()
     {
-        main.TitleView.m_PremiumGold = GoldPackPrefab();
         StartMain.serverTime = "2026-12-14 10:00:00";
         Popup_PremiumInApp_Gold offer = main.TitleView.OpenPremiumGoldPackPop(true);
         EngineHost.Frame();
@@ -125,7 +100,6 @@ public class CouponBillingTests : GameTest
     [Fact]
     public void NotTodayHidesAPackUntilTheNextServerDay()
     {
-        main.TitleView.m_PremiumGold = GoldPackPrefab();
         StartMain.serverTime = "2026-12-14 23:59:00";
         Popup_PremiumInApp_Gold offer = main.TitleView.OpenPremiumGoldPackPop(false);
 

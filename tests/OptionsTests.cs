@@ -12,12 +12,7 @@ public class OptionsTests : GameTest
     {
         StartServer();
         main = MainScene.Build();
-        GameObject popup = MainScene.AddPopup(main.Popup.gameObject, "Option", "boxGroup/bgm/icon:UISprite", "boxGroup/effect/icon:UISprite", "boxGroup/name:UIInput");
-        main.Popup.Option = popup;
-        option = popup.AddComponent<Option_Event>();
-        option.gObjBgm = MainScene.Child(popup, "boxGroup/bgm", typeof(UISprite));
-        option.gObjEffect = MainScene.Child(popup, "boxGroup/effect", typeof(UISprite));
-        option.uiInputUserName = popup.transform.FindChild("boxGroup/name").GetComponent<UIInput>();
+        option = main.Popup.Option.GetComponent<Option_Event>();
         EngineHost.Frame();
         main.StartMain.StartCoroutine(MonoSingleton<LoadAssetBundle>.Instance.StartDownLoad(false));
         EngineHost.RunFor(0.5f);

@@ -10,28 +10,16 @@ public class RewardTests : GameTest
 
     public RewardTests()
     {
+        StartServer();
         main = MainScene.Build();
-        StartMain.serverTime = "2026-12-14 15:42:07";
-        EngineHost.Frame();
+        RunToSplash();
     }
 
     GoldEvent_Event GoldEventPopup()
     {
-        GameObject popup = MainScene.AddPopup(main.Popup.gameObject, "GoldEvent");
-        main.Popup.GoldEvent = popup;
-        GoldEvent_Event gold = popup.AddComponent<GoldEvent_Event>();
-        gold.items = new GameObject[5];
-        for (int i = 1; i <= 5; i++)
-        {
-            gold.items[i - 1] = MainScene.Child(popup, "boxGroup/item" + i);
-            MainScene.Child(gold.items[i - 1], "join_" + i);
-            MainScene.Child(gold.items[i - 1], "success").SetActive(false);
-        }
-        gold.m_AlreadyShareObj = MainScene.Child(popup, "boxGroup/alreadyShared");
-        main.StartMain.mGoldEventEvent = gold;
         main.Popup.OpenPopUP("GoldEvent");
         EngineHost.Frame();
-        return gold;
+        return main.Popup.GoldEvent.GetComponent<GoldEvent_Event>();
     }
 
     static bool Done(GoldEvent_Event gold, int n)
@@ -43,6 +31,7 @@ public class RewardTests : GameTest
     public void PageVisitsPayOnceEachOnTheNextResume()
     {
         GoldEvent_Event gold = GoldEventPopup();
+        int toasts = com.become.library.BecomeAdLibrary.Toasts.Count;
         foreach (int n in new[] { 3, 4, 5 }) gold.OnClick(new GameObject("join_" + n));
         Assert.Equal(3, Application.OpenedUrls.Count);
 
@@ -53,6 +42,8 @@ public class RewardTests : GameTest
         EngineHost.RunFor(0.5f);
 
         Assert.Equal(900, Prefs.getPrefsGold());
+        Assert.Equal("ゴールド 300を受け取りました.", com.become.library.BecomeAdLibrary.Toasts[^1]);
+        Assert.Equal(toasts + 3, com.become.library.BecomeAdLibrary.Toasts.Count);
         foreach (int n in new[] { 3, 4, 5 })
         {
             Assert.True(Prefs.getPrefsBoolean(Prefs.GOLD_EVENT + "_" + n));
@@ -98,7 +89,7 @@ public class RewardTests : GameTest
 
         Assert.Equal(200, Prefs.getPrefsGold());
         Assert.True(main.Popup.Notice.activeSelf);
-        Assert.Equal("2026-12-15 00:00:00", Prefs.getPrefsString(Prefs.VIDEO_AD_KEY));
+        Assert.Equal(DateTime.Parse(StartMain.serverTime).AddDays(1).ToString("yyyy-MM-dd 00:00:00"), Prefs.getPrefsString(Prefs.VIDEO_AD_KEY));
         Assert.Equal(played + 1, SmaAdVideoPlugin.Instance.PlayedCount);
     }
 

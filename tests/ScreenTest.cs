@@ -12,16 +12,6 @@ public abstract class ScreenTest : GameTest
     {
         StartServer();
         Main = MainScene.Build();
-        GameObject popups = Main.Popup.gameObject;
-        foreach (string name in new[] { "Attend", "Tip", "BuyGold", "DateMarbleStart", "DateMarbleDice", "DateMarbleGold" })
-            typeof(Popup).GetField(name).SetValue(Main.Popup, MainScene.AddPopup(popups, name));
-        Main.Popup.FestivalStart = MainScene.AddPopup(popups, "FestivalStart", "boxGroup/comment:UILabel");
-        Main.Popup.EpisodeSelect = MainScene.AddPopup(popups, "EpisodeSelect", "boxGroup/profile:UISprite", "boxGroup/comment1:UILabel");
-        Main.Popup.BuyLook = MainScene.AddPopup(popups, "BuyLook", "boxGroup/itemBox/set", "boxGroup/itemBox/item:UISprite", "boxGroup/itemBox/name:UILabel", "boxGroup/itemBox/charm:UILabel", "boxGroup/itemBox/price/txt:UILabel");
-        Main.Popup.BuyManItemAnswer = MainScene.AddPopup(popups, "BuyManItemAnswer", "boxGroup/answerItemBox/item:UISprite", "boxGroup/answerItemBox/name:UILabel", "boxGroup/answerItemBox/price/txt:UILabel");
-        Main.Popup.BuyManItemLook = MainScene.AddPopup(popups, "BuyManItemLook", "boxGroup/lookItemBox/item:UISprite", "boxGroup/lookItemBox/name:UILabel", "boxGroup/lookItemBox/price/txt:UILabel");
-        Main.Popup.DateMarbleNextPrev = MainScene.AddPopup(popups, "DateMarbleNextPrev", "boxGroup/next", "boxGroup/prev", "boxGroup/comment:UILabel");
-        Main.Popup.DateMarbleNextPrev.AddComponent<DateMarbleNextPrev_Event>();
         foreach (string name in new[] { "scene_splash", "scene_home", "scene_episode", "scene_episode_select", "scene_ending_select", "scene_date_marble", "scene_intro_main", "scene_prologue" })
         {
             string sceneName = name;

@@ -192,7 +192,6 @@ public class HomeTests : ScreenTest
     public void TheReviewRewardIsPaidOnceAfterReturningFromTheLink()
     {
         Prefs.setPrefsInt(Prefs.EPISODE_NO, 4);
-        BecomeAdPlugin.Instance.isInitSuccess = true;
         OpenHome();
         Assert.Equal(Localization.Get("REVIEW"), NoticeText);
         Yes();

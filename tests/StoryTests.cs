@@ -10,8 +10,6 @@ public class StoryTests : GameTest
     public StoryTests()
     {
         main = MainScene.Build();
-        MainScene.AddPopup(main.Popup.gameObject, "FestivalReward", "boxGroup/comment:UILabel", "boxGroup/lookItemBox", "boxGroup/goldItemBox/name:UILabel");
-        main.Popup.FestivalReward = main.Popup.transform.FindChild("FestivalReward").gameObject;
         EngineHost.RegisterScene("scene_prologue", StoryRig.Prologue);
         EngineHost.RegisterScene("scene_episode", StoryRig.Episode);
         EngineHost.RegisterScene("scene_home", () => new GameObject("scene_home", typeof(Scene)));

@@ -21,7 +21,12 @@ public static class BC21ADLib
     public static bool IsIconShown { get; private set; }
     public static int EndRequests { get; private set; }
 
-    public static void Init(Domain domain, Orientation orientation, Vector2 resolution) { IsInitialized = true; }
+    /// <summary>A new start of the library: no front ad has been shown yet.</summary>
+    public static void Init(Domain domain, Orientation orientation, Vector2 resolution)
+    {
+        IsInitialized = true;
+        IsClosedADFront = false;
+    }
 
     public static void ReqADFront(Action onClosed)
     {

@@ -152,7 +152,7 @@ namespace UnityEngine
     {
         static string dataPath;
 
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static bool runInBackground { get; set; }
         public static int targetFrameRate { get; set; } = -1;
 
@@ -390,11 +390,25 @@ namespace UnityEngine
         public static void ScaleAroundPivot(Vector2 scale, Vector2 pivotPoint) { }
     }
 
-    /// <summary>Java objects exist only on Android, which this never is.</summary>
+    /// <summary>A Java object: the stand-in class whose full name is the Java class name, found in the
+    /// loaded assemblies; Call hands on to its method of that name. An unknown class throws.</summary>
     public class AndroidJavaObject
     {
-        public AndroidJavaObject(string className, params object[] args) { throw new PlatformNotSupportedException("No Java VM: not Android"); }
-        public T Call<T>(string methodName, params object[] args) { throw new PlatformNotSupportedException("No Java VM: not Android"); }
-        public void Call(string methodName, params object[] args) { throw new PlatformNotSupportedException("No Java VM: not Android"); }
+        readonly object target;
+
+        public AndroidJavaObject(string className, params object[] args)
+        {
+            Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(className)).FirstOrDefault(t => t != null);
+            if (type == null) throw new TypeLoadException("java.lang.ClassNotFoundException: " + className);
+            target = Activator.CreateInstance(type, args);
+        }
+
+        public T Call<T>(string methodName, params object[] args) { return (T)Invoke(methodName, args); }
+        public void Call(string methodName, params object[] args) { Invoke(methodName, args); }
+
+        object Invoke(string methodName, object[] args)
+        {
+            return target.GetType().InvokeMember(methodName, System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance, null, target, args);
+        }
     }
 }
