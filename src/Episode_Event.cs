@@ -1007,17 +1007,21 @@ public class Episode_Event : Scene
 			mSelectDateNo).ToString();
 		MonoSingleton<PlayerPrefsManager>.Instance.setPrefsBoolean(keyStr, true);
 
-		mEpisodeNo++;
-		MonoSingleton<PlayerPrefsManager>.Instance.setPrefsInt(
-			MonoSingleton<PlayerPrefsManager>.Instance.EPISODE_NO, 
-			mEpisodeNo);
+		// Progress moves on only for a date played from the board, not for a replay from the album.
+		if ("scene_date_marble".Equals(mJoinSceneName))
+		{
+			mEpisodeNo++;
+			MonoSingleton<PlayerPrefsManager>.Instance.setPrefsInt(
+				MonoSingleton<PlayerPrefsManager>.Instance.EPISODE_NO, 
+				mEpisodeNo);
 
-		MonoSingleton<PlayerPrefsManager>.Instance.setPrefsBoolean(
-			MonoSingleton<PlayerPrefsManager>.Instance.DATE_MARBLE_DICE,
-			false);
-		MonoSingleton<PlayerPrefsManager>.Instance.setPrefsBoolean(
-			MonoSingleton<PlayerPrefsManager>.Instance.DATE_MARBLE_GOLD,
-			false);
+			MonoSingleton<PlayerPrefsManager>.Instance.setPrefsBoolean(
+				MonoSingleton<PlayerPrefsManager>.Instance.DATE_MARBLE_DICE,
+				false);
+			MonoSingleton<PlayerPrefsManager>.Instance.setPrefsBoolean(
+				MonoSingleton<PlayerPrefsManager>.Instance.DATE_MARBLE_GOLD,
+				false);
+		}
 
 		// After a date, the player returns home when coming from the date board, or goes back when
 		// coming from the album.

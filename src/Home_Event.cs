@@ -1088,8 +1088,6 @@ public class Home_Event : Scene
 		if(itemNo == 3)
 		{
 			buyPrice = int.Parse(MonoSingleton<Strings>.Instance.GOLD_3000);
-            
-			MonoSingleton<Popup>.Instance.OpenPopUP("Notice", Localization.Get("COMMON_BUY-COMPLETE"));
 		}
 		
 		bool buy = MonoSingleton<StartMain>.Instance.UseGold(buyPrice);
@@ -1112,6 +1110,8 @@ public class Home_Event : Scene
 		}
 		else
 		{
+			MonoSingleton<Popup>.Instance.OpenPopUP("Notice", Localization.Get("COMMON_BUY-COMPLETE"));
+
 			// 回答画像を購入ポップアップを閉める
 			gObjAnswerPanel.SetActive(false);
             

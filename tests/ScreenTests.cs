@@ -94,6 +94,15 @@ public class HomeTests : ScreenTest
         Assert.Equal(100, Prefs.getPrefsGold());
         Assert.False(Prefs.getPrefsBoolean(Prefs.GIRL_ITEM + "_2_3"));
         Assert.Equal(0, Prefs.getPrefsInt(Prefs.LOOK_CHARM_SCORE));
+
+        Main.Popup.ClosePopUP(false);
+        int depth = Main.Popup.popupStack.Count;
+        home.OnClick(Button("buy_answer"));
+        home.OnClick(Button("popup_answer_6"));
+        Yes();
+        Assert.Equal(depth + 1, Main.Popup.popupStack.Count);
+        Assert.Equal(Localization.Get("COMMON_NOT-ENOUGH-GOLD"), NoticeText);
+        Assert.False(Prefs.getPrefsBoolean(Prefs.MAN_ITEM + "_6_3"));
     }
 
     [Fact]

@@ -135,6 +135,8 @@ public class StoryTests : GameTest
         Episode_Event.mDataManNo = 1;
         Episode_Event.mSelectDateNo = 1;
         Episode_Event.mJoinSceneName = "scene_date_marble";
+        Prefs.setPrefsInt(Prefs.EPISODE_NO, 3);
+        Prefs.setPrefsBoolean(Prefs.DATE_MARBLE_DICE, true);
         Open("scene_episode", "scene_home");
         Episode_Event episode = GameObject.Find("scene_episode").GetComponent<Episode_Event>();
         StoryManager story = Story("scene_episode");
@@ -148,6 +150,20 @@ public class StoryTests : GameTest
         Assert.True(Prefs.getPrefsBoolean(Prefs.DATE_CLEAR + "_1_1"));
         Assert.True(Prefs.getPrefsBoolean(Prefs.DATE_ENTER + "_1_1"));
         Assert.Equal("scene_home", Scenes.lastSceneName());
+        Assert.Equal(4, Prefs.getPrefsInt(Prefs.EPISODE_NO));
+        Assert.False(Prefs.getPrefsBoolean(Prefs.DATE_MARBLE_DICE));
+
+        // A replay from the album leaves the progress as it was.
+        Prefs.setPrefsBoolean(Prefs.DATE_MARBLE_DICE, true);
+        Episode_Event.mNowSceneData = Episode_Event.SCENE_DATA.DATE;
+        Episode_Event.mDataManNo = 1;
+        Episode_Event.mSelectDateNo = 1;
+        Episode_Event.mJoinSceneName = "scene_album";
+        Open("scene_episode");
+        episode = GameObject.Find("scene_episode").GetComponent<Episode_Event>();
+        for (int i = 0; i < 3; i++) { episode.OnClick(Button("next")); Settle(2f); }
+        Assert.Equal(4, Prefs.getPrefsInt(Prefs.EPISODE_NO));
+        Assert.True(Prefs.getPrefsBoolean(Prefs.DATE_MARBLE_DICE));
     }
 
     [Theory]
