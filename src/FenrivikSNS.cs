@@ -1,4 +1,5 @@
 using UnityEngine;
+using Facebook.Unity;
 
 public class FenrivikSNS : MonoBehaviour {
 
@@ -22,14 +23,45 @@ public class FenrivikSNS : MonoBehaviour {
 	
 	static private FenrivikSNS _instance;
 
+	/// <summary>
+	/// The Facebook SDK starts on the first share, and that share follows once it is ready.
+	/// </summary>
 	public void sendFacebook()
 	{
-
+		if (!FB.IsInitialized)
+		{
+			FB.Init(OnInitComplete);
+		}
+		else
+		{
+			shareLink();
+		}
 	}
 
 	private void OnInitComplete()
 	{
+		if (FB.IsInitialized)
+		{
+			shareLink();
+		}
+	}
 
+	private void shareLink()
+	{
+		FB.ShareLink(new System.Uri("https://www.facebook.com/examplestudio"), callback: OnShareResult);
+	}
+
+	/// <summary>
+	/// A posted share pays the GOLD_EVENT_1 reward; eventReward is private to StartMain, so it is
+	/// reached by a message, as a plug-in's callback is. A cancelled or failed share pays nothing.
+	/// </summary>
+	private void OnShareResult(IShareResult result)
+	{
+		if (result.Cancelled || !string.IsNullOrEmpty(result.Error))
+		{
+			return;
+		}
+		MonoSingleton<StartMain>.Instance.SendMessage("eventReward", 1);
 	}
 
 }

@@ -70,15 +70,22 @@ public class RewardTests : GameTest
     }
 
     [Fact]
-    public void EventRewardIsPaidOncePerType()
+    public void TheFacebookSharePaysOnceAndACancelledSharePaysNothing()
     {
         GoldEvent_Event gold = GoldEventPopup();
-        main.StartMain.gameObject.SendMessage("eventReward", 1);
-        main.StartMain.gameObject.SendMessage("eventReward", 1);
-        main.StartMain.gameObject.SendMessage("eventReward", 2);
+        Facebook.Unity.FB.AnswerCancelled = true;
+        try { gold.OnClick(new GameObject("join_1")); }
+        finally { Facebook.Unity.FB.AnswerCancelled = false; }
+        Assert.Equal(0, Prefs.getPrefsGold());
+        Assert.False(Done(gold, 1));
 
-        Assert.Equal(600, Prefs.getPrefsGold());
-        Assert.True(Done(gold, 1) && Done(gold, 2));
+        gold.OnClick(new GameObject("join_1"));
+        gold.OnClick(new GameObject("join_1"));
+
+        Assert.Equal(300, Prefs.getPrefsGold());
+        Assert.True(Done(gold, 1));
+        Assert.Equal(new System.Uri("https://www.facebook.com/examplestudio"), Facebook.Unity.FB.SharedLinks[^1]);
+        Assert.Equal("300", main.TitleView.goldTxt.text);
     }
 
     [Fact]
