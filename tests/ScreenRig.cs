@@ -158,15 +158,17 @@ public static class ScreenRig
         select.mStoryManager = StoryRig.StoryManager(root);
         select.gObjEpisodeStoryPanel = Child(root, "storyPanel");
         select.gObjEpisodeStoryPanel.SetActive(false);
-        select.gObjItems = new GameObject[11];
-        for (int i = 0; i < 11; i++)
+        // EPISODE_NO 1 to 10: the seven episodes, with a date round (item_date) after every second one.
+        string[] items = { "item_1", "item_2", "item_date", "item_3", "item_4", "item_date", "item_5", "item_6", "item_date", "item_7" };
+        select.gObjItems = new GameObject[items.Length];
+        for (int i = 0; i < items.Length; i++)
         {
-            GameObject item = Child(root, "items/item_" + (i + 1));
+            GameObject item = new GameObject(items[i]);
+            item.transform.SetParent(Child(root, "items").transform, false);
             Child(item, "on", typeof(BoxCollider2D));
             Child(item, "off/clear").SetActive(false);
             select.gObjItems[i] = item;
         }
-        Child(root, "items/item_date/on");
         select.gObjDoodles = Child(root, "doodles");
         Child(select.gObjDoodles, "img", typeof(UI2DSprite));
         select.gObjSelectGroup = Child(root, "selectGroup");

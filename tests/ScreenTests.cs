@@ -355,7 +355,7 @@ public class EpisodeSelectTests : ScreenTest
         Settle(2f);
         Assert.Equal("scene_episode", Scenes.lastSceneName());
         Assert.Equal(2, Episode_Event.mDataManNo);
-        Assert.Equal(4, Episode_Event.mSelectEpisodeNo);
+        Assert.Equal(3, Episode_Event.mSelectEpisodeNo);
 
         select = Pop<Episode_Select_Event>("scene_episode_select");
         select.OnClick(select.transform.FindChild("items/item_date/on").gameObject);

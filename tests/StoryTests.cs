@@ -193,23 +193,46 @@ public class StoryTests : GameTest
     }
 
     [Fact]
-    public void EndingResetsProgressAndReturnsToTheTitle()
+    public void EndingResetsProgressKeepsItsIllustrationAndReturnsToTheTitle()
     {
         Prefs.setPrefsInt(Prefs.EPISODE_NO, 11);
-        Prefs.setPrefsInt(Prefs.CHARM_SCORE + "_1", 300);
+        Prefs.setPrefsInt(Prefs.CHARM_SCORE + "_5", 300);
         Episode_Event.mNowSceneData = Episode_Event.SCENE_DATA.ENDING;
-        Episode_Event.mDataManNo = 1;
+        Episode_Event.mDataManNo = 5;
         Episode_Event.mHappyEndingFlag = true;
         Open("scene_episode", "scene_intro_main", "scene_home");
         Episode_Event episode = GameObject.Find("scene_episode").GetComponent<Episode_Event>();
 
-        for (int i = 0; i < 2; i++) { episode.OnClick(Button("next")); Settle(1f); }
+        for (int i = 0; i < 3; i++) { episode.OnClick(Button("next")); Settle(1f); }
         Settle(12f);
 
         Assert.Equal(0, Prefs.getPrefsInt(Prefs.EPISODE_NO));
-        Assert.Equal(0, Prefs.getPrefsInt(Prefs.CHARM_SCORE + "_1"));
+        Assert.Equal(0, Prefs.getPrefsInt(Prefs.CHARM_SCORE + "_5"));
         Assert.Equal(1, Prefs.getPrefsInt(Prefs.EPISODE_PLAY_COUNT));
-        Assert.True(Prefs.getPrefsBoolean(Prefs.ENDING_MAN + "_0"));
+        Assert.True(Prefs.getPrefsBoolean(Prefs.ENDING_MAN + "_4"));
+        Assert.True(Prefs.getPrefsBoolean(Prefs.ENDING_ILLUST + "_5"));
         Assert.Equal("scene_intro_main", Scenes.lastSceneName());
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void EveryTableTheGameOpensIsThereAndEndsWithItsEndRow()
+    {
+        var tables = new List<(string folder, string file, string illust)>();
+        for (int m = 1; m <= 6; m++)
+        {
+            for (int e = 1; e <= 7; e++) tables.Add(("Episode", "Ch" + m + "_episode_" + e, null));
+            for (int d = 1; d <= 3; d++) tables.Add(("Date", "Ch" + m + "_date_" + d, "illust_b" + m + "_date_2"));
+            tables.Add(("Ending", "Ch" + m + "_episode_end", "illust_b" + m + "_end_2"));
+        }
+        for (int e = 1; e <= 7; e++) tables.Add(("EpisodeStart", "Episode_" + e, null));
+
+        foreach (var table in tables)
+        {
+            MonoSingleton<DataPaser>.Instance.getDataXMLTable(table.folder, table.file);
+            List<DialogTable> rows = MonoSingleton<DataInfo>.Instance.getDialogTableList();
+            Assert.Equal(10, rows[rows.Count - 1].end);
+            if (table.illust != null) Assert.Contains(rows, row => row.illust == table.illust);
+        }
     }
 }
