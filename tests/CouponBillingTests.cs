@@ -82,7 +82,6 @@ public class CouponBillingTests : GameTest
     [Fact]
     public void TheGoldPackBoughtStopsOfferingItself()
     {
-        StartMain.serverTime = "2026-12-14 10:00:00";
         Popup_PremiumInApp_Gold offer = main.TitleView.OpenPremiumGoldPackPop(true);
         EngineHost.Frame();
         Assert.True(offer.OpenPopUp(true));
@@ -100,13 +99,13 @@ public class CouponBillingTests : GameTest
     [Fact]
     public void NotTodayHidesAPackUntilTheNextServerDay()
     {
-        StartMain.serverTime = "2026-12-14 23:59:00";
+        ResumeAt(new DateTime(2026, 12, 14, 23, 59, 0));
         Popup_PremiumInApp_Gold offer = main.TitleView.OpenPremiumGoldPackPop(false);
 
         offer.OnNotShowToday(true);
         Assert.False(offer.CheckOneDay());
 
-        StartMain.serverTime = "2026-12-15 00:00:01";
+        ResumeAt(new DateTime(2026, 12, 15, 0, 0, 1));
         Assert.True(offer.CheckOneDay());
     }
 }

@@ -57,6 +57,14 @@ public abstract class GameTest : IDisposable
         Assert.True(EngineHost.RunUntil(() => GameObject.Find("scene_splash") != null && !Scenes.mIsLoading, 30f));
     }
 
+    /// <summary>The load scene's "yes": the bundles download, then a new player's prologue replaces
+    /// the top scene.</summary>
+    protected static void DownloadBundles()
+    {
+        MonoSingleton<LoadAssetBundle>.Instance.assetDownLoad(true, null);
+        Assert.True(EngineHost.RunUntil(() => Scenes.lastSceneName() == "scene_prologue" && !Scenes.mIsLoading, 10f));
+    }
+
     /// <summary>Runs frames for a span of game time, long enough for a scene action to finish.</summary>
     protected static void Settle(float seconds = 3f)
     {
@@ -66,10 +74,21 @@ public abstract class GameTest : IDisposable
     StandInServer.GameServer server;
 
     /// <summary>Starts the stand-in game server on a free port and points the game's server hosts at it.</summary>
-    protected void StartServer()
+    protected StandInServer.GameServer StartServer()
     {
         server = new StandInServer.GameServer();
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+        return server;
+    }
+
+    /// <summary>Sets the stand-in server's clock, then sends the app to the background and back, so
+    /// that the game fetches the server time again, and runs until it has.</summary>
+    protected void ResumeAt(DateTime serverClock)
+    {
+        server.SetClock(serverClock);
+        EngineHost.Pause(true);
+        EngineHost.Pause(false);
+        Assert.True(EngineHost.RunUntil(() => StartMain.serverTime.StartsWith(serverClock.ToString("yyyy-MM-dd HH")), 2f));
     }
 
     public virtual void Dispose()

@@ -2,15 +2,15 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The main scene booted to the splash with the stand-in server and its bundles, the
-/// popups the screens open, and plain roots for the scenes they go to.</summary>
+/// <summary>The main scene booted with the stand-in server (its clock at a fixed time) and its bundles
+/// downloaded, and plain roots for the scenes the screens go to.</summary>
 public abstract class ScreenTest : GameTest
 {
     protected readonly MainScene Main;
 
     protected ScreenTest()
     {
-        StartServer();
+        StartServer().SetClock(new DateTime(2026, 12, 14, 15, 42, 7));
         Main = MainScene.Build();
         foreach (string name in new[] { "scene_splash", "scene_home", "scene_episode", "scene_episode_select", "scene_ending_select", "scene_date_marble", "scene_intro_main", "scene_prologue" })
         {
@@ -18,10 +18,7 @@ public abstract class ScreenTest : GameTest
             EngineHost.RegisterScene(sceneName, () => new GameObject(sceneName, typeof(Scene)));
         }
         RunToSplash();
-        Main.StartMain.StartCoroutine(MonoSingleton<LoadAssetBundle>.Instance.StartDownLoad(false));
-        Settle(0.5f);
-        Scenes.mIsLoading = false;
-        StartMain.serverTime = "2026-12-14 15:42:07";
+        DownloadBundles();
     }
 
     /// <summary>Pushes a scene built by its loader and lets it start.</summary>

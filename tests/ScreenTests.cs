@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -20,7 +21,7 @@ public class TitleScreenTests : ScreenTest
         title.SendMessage("checkAttend", null);
         Assert.False(Main.Popup.Attend.activeSelf);
 
-        StartMain.serverTime = "2026-12-15 08:00:00";
+        ResumeAt(new DateTime(2026, 12, 15, 8, 0, 0));
         title.SendMessage("checkAttend", null);
         Assert.True(Main.Popup.Attend.activeSelf);
     }

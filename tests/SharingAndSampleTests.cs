@@ -14,9 +14,7 @@ public class SharingTests : GameTest
         main = MainScene.Build();
         EngineHost.RegisterScene("scene_episode", StoryRig.Episode);
         RunToSplash();
-        main.StartMain.StartCoroutine(MonoSingleton<LoadAssetBundle>.Instance.StartDownLoad(false));
-        Settle(0.5f);
-        Scenes.mIsLoading = false;
+        DownloadBundles();
     }
 
     void OpenDate()

@@ -28,6 +28,9 @@ namespace StandInServer
         // billing: orders already verified
         readonly HashSet<string> verifiedOrders = new HashSet<string>();
 
+        // the server machine's clock, as far as it is set off this machine's
+        TimeSpan clockOffset;
+
         public int Port { get; }
         public string Url { get { return "http://127.0.0.1:" + Port; } }
 
@@ -39,6 +42,9 @@ namespace StandInServer
             thread = new Thread(Serve) { IsBackground = true, Name = "stand-in server" };
             thread.Start();
         }
+
+        /// <summary>Sets the server machine's clock to this time; it runs on from there.</summary>
+        public void SetClock(DateTime now) { clockOffset = now - DateTime.Now; }
 
         static int FreePort()
         {
@@ -68,7 +74,7 @@ namespace StandInServer
             lock (gate)
             {
                 if (path.EndsWith("/GetServerTimer"))
-                    Json(context, new { Item = new[] { new { msgcode = "10000", msg = "success", servertime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") } } });
+                    Json(context, new { Item = new[] { new { msgcode = "10000", msg = "success", servertime = (DateTime.Now + clockOffset).ToString("yyyy-MM-dd HH:mm:ss") } } });
                 else if (path.EndsWith("/excuteGenerateUser.ctv"))
                     Json(context, GenerateUser());
                 else if (path.EndsWith("/excuteChkCoupon.ctv"))
