@@ -51,7 +51,9 @@ public class MainScene
         Child(scene.TitleView.gObjEvent, "kakao");
         scene.TitleView.gObjOption = Child(titleBar, "option");
         scene.TitleView.m_PopupRoot = popupRoot;
-        scene.TitleView.m_PremiumGold = GoldPackPrefab();
+        scene.TitleView.m_PremiumGold = Prefab("PremiumGold", typeof(Popup_PremiumInApp_Gold)).GetComponent<Popup_PremiumInApp_Gold>();
+        scene.TitleView.m_PremiumGold.m_NotShowCheckBox = Child(scene.TitleView.m_PremiumGold.gameObject, "notShow");
+        SetOneDayPopup(scene.TitleView.m_PremiumGold, "PremiumGold");
         scene.TitleView.m_HideObject = new GameObject[0];
 
         GameObject main = Child(root, "StartMain", typeof(StartMain));
@@ -121,17 +123,21 @@ public class MainScene
         gold.m_AlreadyShareObj = Child(popup.GoldEvent, "boxGroup/alreadyShared");
     }
 
-    /// <summary>The premium gold pack prefab that TitleView instantiates: shown once a server day
-    /// unless "not today" is ticked.</summary>
-    static Popup_PremiumInApp_Gold GoldPackPrefab()
+    /// <summary>A prefab: an object outside the scene, under an inactive holder, that a script
+    /// instantiates.</summary>
+    public static GameObject Prefab(string name, params Type[] components)
     {
-        GameObject prefabs = new GameObject("prefabs");
-        prefabs.SetActive(false);
-        Popup_PremiumInApp_Gold pack = Child(prefabs, "PremiumGold", typeof(Popup_PremiumInApp_Gold)).GetComponent<Popup_PremiumInApp_Gold>();
-        pack.m_NotShowCheckBox = Child(pack.gameObject, "notShow");
-        pack.m_PrefKey = "PremiumGold";
-        typeof(ConditionPopup).GetField("isOneDayPop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(pack, true);
-        return pack;
+        GameObject holder = new GameObject("prefabs");
+        holder.SetActive(false);
+        return Child(holder, name, components);
+    }
+
+    /// <summary>A popup shown once a server day unless "not today" is ticked, as its serialized
+    /// fields say.</summary>
+    public static void SetOneDayPopup(ConditionPopup popup, string prefKey)
+    {
+        popup.m_PrefKey = prefKey;
+        typeof(ConditionPopup).GetField("isOneDayPop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(popup, true);
     }
 
     /// <summary>A popup as Popup.OpenPopUP reads it: a background with its alpha tween, a box group

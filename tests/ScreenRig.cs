@@ -49,19 +49,6 @@ public static class ScreenRig
     }
 
     /// <summary>A prefab: active itself, kept under an inactive holder so it does not run.</summary>
-    static GameObject Prefab(string name, params Type[] components)
-    {
-        GameObject holder = new GameObject("prefabs");
-        holder.SetActive(false);
-        return Child(holder, name, components);
-    }
-
-    public static void SetOneDayPopup(ConditionPopup popup, string prefKey)
-    {
-        popup.m_PrefKey = prefKey;
-        typeof(ConditionPopup).GetField("isOneDayPop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(popup, true);
-    }
-
     public static GameObject Home()
     {
         GameObject root = new GameObject("scene_home");
@@ -119,17 +106,17 @@ public static class ScreenRig
         home.gObjTabGroup = Child(root, "tabGroup", typeof(Animation));
         home.mTabs = new[] { Child(root, "tabGroup/tab1", typeof(UIToggle)).GetComponent<UIToggle>(), Child(root, "tabGroup/tab2", typeof(UIToggle)).GetComponent<UIToggle>() };
 
-        GameObject uniform = Prefab("PremiumSetUniform", typeof(Popup_PremiumSet_Uniform));
+        GameObject uniform = MainScene.Prefab("PremiumSetUniform", typeof(Popup_PremiumSet_Uniform));
         Popup_PremiumSet_Uniform set6 = uniform.GetComponent<Popup_PremiumSet_Uniform>();
         set6.m_ShowTodayCheck = Child(uniform, "showToday");
         set6.m_SaleLabel = Child(uniform, "sale", typeof(UILabel)).GetComponent<UILabel>();
-        SetOneDayPopup(set6, "PremiumSetUniform");
+        MainScene.SetOneDayPopup(set6, "PremiumSetUniform");
         home.m_PremiumSet = set6;
         home.m_PopupRoot = Child(root, "popupRoot");
 
         home.m_AttendRewardPopup = Child(root, "attend", typeof(AttendRewardPop)).GetComponent<AttendRewardPop>();
         home.m_AttendRewardPopup.m_RewardPopObj = Child(root, "attend/reward");
-        SetOneDayPopup(home.m_AttendRewardPopup, "AttendReward");
+        MainScene.SetOneDayPopup(home.m_AttendRewardPopup, "AttendReward");
 
         home.m_myItemInfoPop = Child(root, "myItemInfo", typeof(Home_MyItem)).GetComponent<Home_MyItem>();
         home.m_ManItemInfoPop = Child(root, "manItemInfo", typeof(Home_ManItem)).GetComponent<Home_ManItem>();
