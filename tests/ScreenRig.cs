@@ -220,10 +220,12 @@ public static class ScreenRig
         GameObject root = new GameObject("scene_album");
         root.SetActive(false);
         Elbum_Event album = root.AddComponent<Elbum_Event>();
-        album.gObjIllust = Child(root, "illustView", typeof(Animation));
+        album.gObjIllust = Child(root, "illustView", typeof(Animation), typeof(ObjectOnOff));
+        album.gObjIllust.GetComponent<ObjectOnOff>().mAlbumSceneFlag = true;
         Child(album.gObjIllust, "illust", typeof(UI2DSprite));
         album.gObjIllust.SetActive(false);
-        album.gObjMiniCut = Child(root, "miniCutView", typeof(Animation));
+        album.gObjMiniCut = Child(root, "miniCutView", typeof(Animation), typeof(ObjectOnOff));
+        album.gObjMiniCut.GetComponent<ObjectOnOff>().mAlbumSceneFlag = true;
         Child(album.gObjMiniCut, "minicut", typeof(UI2DSprite));
         album.gObjMiniCut.SetActive(false);
         album.gObjProfileList = new GameObject[6];
@@ -237,7 +239,7 @@ public static class ScreenRig
                 Child(profile, "illustGroup/" + button + "/img", typeof(UISprite)).SetActive(false);
             }
             album.gObjProfileList[m - 1] = profile;
-            GameObject minicuts = Child(root, "minicuts/list" + m);
+            GameObject minicuts = Child(root, "minicuts/list" + m, typeof(Layer));
             for (int k = 1; k <= 8; k++)
             {
                 GameObject cut = Child(minicuts, "items/minicut_" + m + "_" + k);

@@ -537,15 +537,7 @@ public class AlbumTests : ScreenTest
 {
     Elbum_Event OpenAlbum()
     {
-        return Open<Elbum_Event>("scene_album", () =>
-        {
-            GameObject root = ScreenRig.Album();
-            Elbum_Event album = root.GetComponent<Elbum_Event>();
-            foreach (GameObject list in album.gObjMiniCutList) list.AddComponent<Layer>();
-            album.gObjIllust.AddComponent<ObjectOnOff>().mAlbumSceneFlag = true;
-            album.gObjMiniCut.AddComponent<ObjectOnOff>().mAlbumSceneFlag = true;
-            return root;
-        });
+        return Open<Elbum_Event>("scene_album", ScreenRig.Album);
     }
 
     [Fact]
@@ -578,15 +570,24 @@ public class AlbumTests : ScreenTest
         Assert.Equal("scene_album", Scenes.lastSceneName());
     }
 
+    /// <summary>Opens an unlocked picture and fires its open clip's animation event, as the engine does.</summary>
+    static void OpenIllust(Elbum_Event album, string button)
+    {
+        album.OnClick(album.transform.FindChild("profiles/profile" + button.Split('_')[1] + "/illustGroup/" + button).gameObject);
+        Assert.Contains("IllustOpen", album.gObjIllust.GetComponent<Animation>().PlayedClips);
+        album.gObjIllust.GetComponent<ObjectOnOff>().IllustOpenEnd();
+    }
+
     [Fact]
-    public void AnOpenIllustrationBlocksBackAndIsSavedOrReplayed()
+    public void AnOpeningIllustrationBlocksBackAndIsSavedOrReplayed()
     {
         Prefs.setPrefsBoolean(Prefs.DATE_ILLUST + "_3", true);
-        Prefs.setPrefsBoolean(Prefs.ENDING_ILLUST + "_2", true);
+        Prefs.setPrefsBoolean(Prefs.DATE_ILLUST + "_1", true);
+        Prefs.setPrefsBoolean(Prefs.ENDING_ILLUST + "_1", true);
         Elbum_Event album = OpenAlbum();
         Transform dateButton = album.gObjProfileList[2].transform.FindChild("illustGroup/date_3");
         Assert.True(Shown(dateButton, "img"));
-        Assert.False(Shown(album.gObjProfileList[0].transform, "illustGroup/date_1/img"));
+        Assert.False(Shown(album.gObjProfileList[1].transform, "illustGroup/date_2/img"));
 
         album.OnClick(dateButton.gameObject);
         Assert.True(album.gObjIllust.activeSelf);
@@ -598,25 +599,28 @@ public class AlbumTests : ScreenTest
 
         album.OnClick(Button("save"));
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Screenshots", "illust_b3_date_2.png")));
-
         album.OnClick(Button("illust"));
+        Assert.Contains("IllustClose", album.gObjIllust.GetComponent<Animation>().PlayedClips);
         album.gObjIllust.GetComponent<ObjectOnOff>().ObjectOff();
+        Assert.False(album.gObjIllust.activeSelf);
+
+        OpenIllust(album, "date_1");
         album.OnClick(Button("story"));
         Settle(2f);
         Assert.Equal("scene_episode", Scenes.lastSceneName());
         Assert.Equal(Episode_Event.SCENE_DATA.DATE, Episode_Event.mNowSceneData);
-        Assert.Equal(3, Episode_Event.mDataManNo);
-        Assert.Equal(2, Episode_Event.mSelectDateNo);
+        Assert.Equal(1, Episode_Event.mDataManNo);
+        Assert.Equal(1, Episode_Event.mSelectDateNo);
         Assert.Equal("scene_album", Episode_Event.mJoinSceneName);
 
         album = Pop<Elbum_Event>("scene_album");
-        album.OnClick(album.gObjProfileList[1].transform.FindChild("illustGroup/ending_2").gameObject);
-        album.gObjIllust.GetComponent<ObjectOnOff>().ObjectOff();
+        OpenIllust(album, "ending_1");
         album.OnClick(Button("story"));
         Settle(2f);
+        Assert.Equal("scene_episode", Scenes.lastSceneName());
         Assert.Equal(Episode_Event.SCENE_DATA.ENDING, Episode_Event.mNowSceneData);
         Assert.True(Episode_Event.mHappyEndingFlag);
-        Assert.Equal(2, Episode_Event.mDataManNo);
+        Assert.Equal(1, Episode_Event.mDataManNo);
     }
 }
 
