@@ -293,7 +293,7 @@ public class HomeTests : ScreenTest
 
         home.OnMyItemTwitterUpload();
         Assert.True(SA_Singleton<SPTwitter>.Instance.IsAuthed);
-        Assert.Single(SA_Singleton<SPTwitter>.Instance.Posts);
+        Assert.Equal(new[] { "Shared my new look from the wardrobe.Download url." }, SA_Singleton<SPTwitter>.Instance.Posts);
         Assert.Equal(1000, Prefs.getPrefsGold());
         Assert.False(home.m_TwitterButton[0].activeSelf);
 
