@@ -84,8 +84,8 @@ public class StoryTests : GameTest
         Assert.False(episode.gObjNext.GetComponent<BoxCollider2D>().enabled);
         episode.OnClick(story.gObjSelectGroup.transform.FindChild("select_2").gameObject);
         Settle(1f);
-        Assert.Equal("2_10", Prefs.getPrefsString(Prefs.EPISOCE_CHOICE + "_1"));
-        Assert.Equal("+10", episode.gObjHeart.transform.FindChild("txt").GetComponent<UILabel>().text);
+        Assert.Equal("2_25", Prefs.getPrefsString(Prefs.EPISOCE_CHOICE + "_1"));
+        Assert.Equal("+25", episode.gObjHeart.transform.FindChild("txt").GetComponent<UILabel>().text);
         Assert.Equal("Then let us go.", story.uiLabelTalk.text);
 
         for (int row = 4; row <= 6; row++) { episode.OnClick(Button("next")); Settle(3f); }
@@ -95,7 +95,7 @@ public class StoryTests : GameTest
         episode.OnClick(Button("next"));
         Settle(2f);
 
-        Assert.Equal(14, Prefs.getPrefsInt(Prefs.CHARM_SCORE + "_1"));
+        Assert.Equal(29, Prefs.getPrefsInt(Prefs.CHARM_SCORE + "_1"));
         Assert.Equal(2, Prefs.getPrefsInt(Prefs.EPISODE_NO));
         Assert.True(Prefs.getPrefsBoolean(Prefs.MAN_EVERYDAY + "_1"));
         Assert.Equal(string.Empty, Prefs.getPrefsString(Prefs.EPISOCE_CHOICE + "_1"));
@@ -106,13 +106,13 @@ public class StoryTests : GameTest
     [Fact]
     public void RestartResumesAfterTheSavedChoiceWithItsCharm()
     {
-        Prefs.setPrefsString(Prefs.EPISOCE_CHOICE + "_1", "2_10");
+        Prefs.setPrefsString(Prefs.EPISOCE_CHOICE + "_1", "2_25");
         Episode_Event episode = StartEpisode();
         StoryManager story = Story("scene_episode");
         Assert.Equal("Then let us go.", story.uiLabelTalk.text);
 
         episode.storyEnd();
-        Assert.Equal(10, Prefs.getPrefsInt(Prefs.CHARM_SCORE + "_1"));
+        Assert.Equal(25, Prefs.getPrefsInt(Prefs.CHARM_SCORE + "_1"));
     }
 
     [Fact]
@@ -227,12 +227,18 @@ public class StoryTests : GameTest
         }
         for (int e = 1; e <= 7; e++) tables.Add(("EpisodeStart", "Episode_" + e, null));
 
+        // The best answers of a partner's seven episodes, on top of a full look, open that partner's ending.
+        int[] bestCharm = new int[6];
         foreach (var table in tables)
         {
             MonoSingleton<DataPaser>.Instance.getDataXMLTable(table.folder, table.file);
             List<DialogTable> rows = MonoSingleton<DataInfo>.Instance.getDialogTableList();
             Assert.Equal(10, rows[rows.Count - 1].end);
             if (table.illust != null) Assert.Contains(rows, row => row.illust == table.illust);
+            if (table.folder == "Episode")
+                foreach (DialogTable row in rows) bestCharm[table.file[2] - '1'] += System.Math.Max(row.favorPoint_0, System.Math.Max(row.favorPoint_1, row.favorPoint_2));
         }
+        Strings strings = MonoSingleton<Strings>.Instance;
+        for (int m = 0; m < 6; m++) Assert.True(strings.GIRL_MAX_CHARM + bestCharm[m] >= int.Parse(strings.ENDING_TOTAL_CHARM[m]), "partner " + (m + 1));
     }
 }
