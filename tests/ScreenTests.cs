@@ -579,7 +579,7 @@ public class AlbumTests : ScreenTest
     }
 
     [Fact]
-    public void AnOpeningIllustrationBlocksBackAndIsSavedOrReplayed()
+    public void AnOpenIllustrationBlocksBackAndIsSavedOrReplayed()
     {
         Prefs.setPrefsBoolean(Prefs.DATE_ILLUST + "_3", true);
         Prefs.setPrefsBoolean(Prefs.DATE_ILLUST + "_1", true);
@@ -599,6 +599,7 @@ public class AlbumTests : ScreenTest
 
         album.OnClick(Button("save"));
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Screenshots", "illust_b3_date_2.png")));
+
         album.OnClick(Button("illust"));
         Assert.Contains("IllustClose", album.gObjIllust.GetComponent<Animation>().PlayedClips);
         album.gObjIllust.GetComponent<ObjectOnOff>().ObjectOff();
