@@ -906,7 +906,8 @@ public class Home_Event : Scene
 	{
         if(!m_IsAddEvent)
         {
-            // The flag makes sure the handlers are added at most once for this instance.
+            // The flag makes sure the handlers are added at most once while enabled; OnDisable
+            // removes them and clears it.
             m_IsAddEvent = true;
 
             SA_Singleton<SPTwitter>.Instance.OnAuthCompleteAction += OnTwitterAuth;
@@ -920,6 +921,7 @@ public class Home_Event : Scene
 
     void OnDisable () {
 
+		m_IsAddEvent = false;
 		FenrivikBilling.Action_GoldPackGetSucceed -= OnGoldPackGetSucess;
         SA_Singleton<SPTwitter>.Instance.OnAuthCompleteAction -= OnTwitterAuth;
 

@@ -297,6 +297,10 @@ public class HomeTests : ScreenTest
         Assert.Equal(1000, Prefs.getPrefsGold());
         Assert.False(home.m_TwitterButton[0].activeSelf);
 
+        // Hidden under another scene and shown again, home still hears the share's answer.
+        Assert.True(Scenes.action(SceneManager.ACTION.ACTION_PUSHFORADD, "scene_episode"));
+        Settle(2f);
+        Assert.Same(home, Pop<Home_Event>("scene_home"));
         SA_Singleton<SPTwitter>.Instance.AnswerSucceeded = false;
         home.OnManItemTwitterUpload();
         Assert.True(home.m_TwitterButton[1].activeSelf);
