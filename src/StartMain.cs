@@ -168,14 +168,17 @@ public class StartMain : MonoSingleton<StartMain>
             MonoSingleton<PlayerPrefsManager>.Instance.setPrefsInt(MonoSingleton<PlayerPrefsManager>.Instance.VIDEO_AD_COUNT, videoAdCount);
         }
         //다음 광고체크 시간셋팅 공통
-		DateTime currentTime = DateTime.Parse(StartMain.serverTime);
-		// This needs serverTime to be already bound by bindServerTime, or the parse above fails.
+		// Without a server time (the fetch failed) no next check time is stored, but the reward
+		// below is still paid.
+		DateTime currentTime;
+		bool serverTimeKnown = DateTime.TryParse(StartMain.serverTime, out currentTime);
 		DateTime addTime = currentTime.AddDays(1);
 		// Formatting to a date and parsing it back drops the time of day. A finish at 15:42:07
 		// stores the next day at 00:00:00.
 		DateTime tommorowTime = DateTime.Parse (addTime.ToString ("yyyy-MM-dd"));
         // This is stored in the same format serverTimeClock writes, so both strings parse alike.
-        MonoSingleton<PlayerPrefsManager>.Instance.setPrefsString(MonoSingleton<PlayerPrefsManager>.Instance.VIDEO_AD_KEY, tommorowTime.ToString("yyyy-MM-dd HH:mm:ss"));
+        if (serverTimeKnown)
+            MonoSingleton<PlayerPrefsManager>.Instance.setPrefsString(MonoSingleton<PlayerPrefsManager>.Instance.VIDEO_AD_KEY, tommorowTime.ToString("yyyy-MM-dd HH:mm:ss"));
         
         //즉시 동영광고
         if (!BecomeVideoAds.Instance.isMultiAd)

@@ -67,5 +67,10 @@ public class BootTests : GameTest
 
         Assert.Equal(string.Empty, StartMain.serverTime);
         Assert.Equal("scene_splash", Scenes.lastSceneName());
+
+        // A video ad finished without a server time still pays, and keeps no next check time.
+        BecomeVideoAds.Instance.showGmoAd();
+        Assert.Equal(200, Prefs.getPrefsGold());
+        Assert.Equal(string.Empty, Prefs.getPrefsString(Prefs.VIDEO_AD_KEY));
     }
 }
