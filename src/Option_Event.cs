@@ -60,9 +60,9 @@ public class Option_Event : EventManager
 	
 	private void checkSoundBtn()
 	{
-		// A true volume pref shows the "off" sprite, so the pref and the button image are
+		// A true mute pref shows the "off" sprite, so the pref and the button image are
 		// inverted.
-		if(MonoSingleton<PlayerPrefsManager>.Instance.getPrefsBoolean( MonoSingleton<PlayerPrefsManager>.Instance.BGM_VOLUME ) )
+		if(MonoSingleton<PlayerPrefsManager>.Instance.getPrefsBoolean( MonoSingleton<PlayerPrefsManager>.Instance.BGM_MUTE ) )
 		{
 			gObjBgm.GetComponent<UISprite>().spriteName = "btn_sound_off";
 			gObjBgm.transform.FindChild("icon").GetComponent<UISprite>().spriteName = "btn_sound_off_2";
@@ -73,7 +73,7 @@ public class Option_Event : EventManager
 			gObjBgm.transform.FindChild("icon").GetComponent<UISprite>().spriteName = "btn_sound_on_2";
 		}
 		
-		if(MonoSingleton<PlayerPrefsManager>.Instance.getPrefsBoolean( MonoSingleton<PlayerPrefsManager>.Instance.EFFECT_VOLUME ) )
+		if(MonoSingleton<PlayerPrefsManager>.Instance.getPrefsBoolean( MonoSingleton<PlayerPrefsManager>.Instance.EFFECT_MUTE ) )
 		{
 			gObjEffect.GetComponent<UISprite>().spriteName = "btn_sound_off";
 			gObjEffect.transform.FindChild("icon").GetComponent<UISprite>().spriteName = "btn_sound_off_1";

@@ -16,6 +16,8 @@ public class PlayerPrefsManager : MonoSingleton<PlayerPrefsManager> {
     public string EPISOCE_CHOICE = "story_choice"; /* string */
     public string BGM_VOLUME = "bgm_volume"; /* float */
     public string EFFECT_VOLUME = "effect_volume"; /* float */
+    public string BGM_MUTE = "bgm_mute";
+    public string EFFECT_MUTE = "effect_mute";
     public string USER_NAME = "user_name"; /* string */
     public string GIRL_ITEM = "girl_item";
     public string GIRL_ITEM_ON = "girl_item_on";

@@ -7,7 +7,7 @@ public class SoundOptionButton : MonoSingleton<SoundOptionButton>
 	/// </summary>
 	public void BgmOnOff(bool flag)
 	{
-		MonoSingleton<PlayerPrefsManager>.Instance.setPrefsBoolean (MonoSingleton<PlayerPrefsManager>.Instance.BGM_VOLUME, flag);
+		MonoSingleton<PlayerPrefsManager>.Instance.setPrefsBoolean (MonoSingleton<PlayerPrefsManager>.Instance.BGM_MUTE, flag);
 
 		if (flag) 
 		{
@@ -26,7 +26,7 @@ public class SoundOptionButton : MonoSingleton<SoundOptionButton>
     /// </summary>
     public void EffectOnOff(bool flag)
     {
-        MonoSingleton<PlayerPrefsManager>.Instance.setPrefsBoolean(MonoSingleton<PlayerPrefsManager>.Instance.EFFECT_VOLUME, flag);
+        MonoSingleton<PlayerPrefsManager>.Instance.setPrefsBoolean(MonoSingleton<PlayerPrefsManager>.Instance.EFFECT_MUTE, flag);
 
 		if (flag)
         {

@@ -442,10 +442,10 @@ public class StartMain : MonoSingleton<StartMain>
         if (!mBgmName.Equals(bgmName))
         {
             // The name is recorded even when music is muted, so a later restart plays the right
-            // track. A true BGM_VOLUME pref means muted.
+            // track. A true BGM_MUTE pref means muted.
             mBgmName = bgmName;
 
-            if (MonoSingleton<PlayerPrefsManager>.Instance.getPrefsBoolean(MonoSingleton<PlayerPrefsManager>.Instance.BGM_VOLUME))
+            if (MonoSingleton<PlayerPrefsManager>.Instance.getPrefsBoolean(MonoSingleton<PlayerPrefsManager>.Instance.BGM_MUTE))
             {
                 return;
             }
@@ -459,7 +459,7 @@ public class StartMain : MonoSingleton<StartMain>
     /// </summary>
     public void playSingleffect(string effectName)
     {
-        if (MonoSingleton<PlayerPrefsManager>.Instance.getPrefsBoolean(MonoSingleton<PlayerPrefsManager>.Instance.EFFECT_VOLUME))
+        if (MonoSingleton<PlayerPrefsManager>.Instance.getPrefsBoolean(MonoSingleton<PlayerPrefsManager>.Instance.EFFECT_MUTE))
         {
             return;
         }
@@ -470,7 +470,7 @@ public class StartMain : MonoSingleton<StartMain>
     public void playEffect(string effectName, bool dateFlag = false, float startTime = 0f, float endTime = 0f)
     {
 
-        if (MonoSingleton<PlayerPrefsManager>.Instance.getPrefsBoolean(MonoSingleton<PlayerPrefsManager>.Instance.EFFECT_VOLUME))
+        if (MonoSingleton<PlayerPrefsManager>.Instance.getPrefsBoolean(MonoSingleton<PlayerPrefsManager>.Instance.EFFECT_MUTE))
         {
             return;
         }

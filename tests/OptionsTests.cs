@@ -27,8 +27,8 @@ public class OptionsTests : GameTest
 
         option.OnClick(option.gObjBgm);
         option.OnClick(option.gObjEffect);
-        Assert.True(Prefs.getPrefsBoolean(Prefs.BGM_VOLUME));
-        Assert.True(Prefs.getPrefsBoolean(Prefs.EFFECT_VOLUME));
+        Assert.True(Prefs.getPrefsBoolean(Prefs.BGM_MUTE));
+        Assert.True(Prefs.getPrefsBoolean(Prefs.EFFECT_MUTE));
         Assert.Equal(0f, AudioController.GetCategory("Bgm").Volume);
         Assert.Equal(0f, AudioController.GetCategory("Effect").Volume);
         Assert.Equal("btn_sound_off", option.gObjBgm.GetComponent<UISprite>().spriteName);
@@ -42,7 +42,7 @@ public class OptionsTests : GameTest
         Assert.Empty(AudioController.PlayingSounds);
 
         option.OnClick(option.gObjBgm);
-        Assert.False(Prefs.getPrefsBoolean(Prefs.BGM_VOLUME));
+        Assert.False(Prefs.getPrefsBoolean(Prefs.BGM_MUTE));
         Assert.Equal(1f, AudioController.GetCategory("Bgm").Volume);
         Assert.Equal("02_date", AudioController.PlayingMusic);
         Assert.Equal("btn_sound_on_2", option.gObjBgm.transform.FindChild("icon").GetComponent<UISprite>().spriteName);
@@ -88,6 +88,10 @@ public class OptionsTests : GameTest
     [Fact]
     public void SliderVolumesAreSaved()
     {
+        main.Popup.OpenPopUP("Option");
+        option.OnClick(option.gObjBgm);
+        option.OnClick(new GameObject("close"));
+
         SoundOptionSlider slider = MonoSingleton<SoundOptionSlider>.Instance;
         slider.bgmVolume(0.25f);
         Assert.Equal(0.25f, AudioController.GetCategory("Bgm").Volume);
@@ -97,5 +101,11 @@ public class OptionsTests : GameTest
         slider.saveVolumeData();
         Assert.Equal(0.25f, Prefs.getPrefsFloat(Prefs.BGM_VOLUME));
         Assert.Equal(0.75f, Prefs.getPrefsFloat(Prefs.EFFECT_VOLUME));
+
+        // The saved volumes leave the mute switches as they were.
+        main.Popup.OpenPopUP("Option");
+        Assert.Equal("btn_sound_off", option.gObjBgm.GetComponent<UISprite>().spriteName);
+        Assert.Equal("btn_sound_on", option.gObjEffect.GetComponent<UISprite>().spriteName);
+        Assert.Empty(EngineHost.Exceptions);
     }
 }
