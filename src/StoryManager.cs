@@ -36,6 +36,11 @@ public class StoryManager : MonoBehaviour {
 		/// Starts at 4 (Normal) so the first zoom request plays a transition from Normal.
 		/// </summary>
 		private int mCameraZoomNo = 4;
+		/// <summary>
+		/// Raised by each CharacterDirection; a CharacterMove started before that stops at its next
+		/// step.
+		/// </summary>
+		private int mMoveRound = 0;
 
 		public IEnumerator OpenMiniCut(string spriteName){
 			// Turning the object off and on restarts it cleanly when a popup is still open from
@@ -407,11 +412,12 @@ public class StoryManager : MonoBehaviour {
 		private IEnumerator CharacterDirection(List<Hashtable> objList, int tag_type){
 			// Stops any CharacterMove still running from the previous row, so two moves don't
 			// fight over the same character.
-			StopAllCoroutines();
+			mMoveRound++;
 
 			for(int i = 0; i < objList.Count; i++){
 				Hashtable table = objList[i];
 				GameObject tempCharacter = table["gameObj"] as GameObject;	
+				if(tempCharacter == null) continue;
 				int tempPos = (int) table["chrPos"];
 				Vector3 newVec = new Vector3(0f,0f,0f);
 
@@ -509,11 +515,13 @@ public class StoryManager : MonoBehaviour {
 			// fff is the Lerp fraction; it grows at 3 per second, so a move takes about 1/3 s. The
 			// move stops once x reaches or passes the target.
 			float fff = 0f;
+			int round = mMoveRound;
 
 			GameObject tempObj = charObj;
 			Vector3 nowVec = tempObj.transform.localPosition;
 
 			while(true){
+				if(round != mMoveRound) yield break;
 				fff += Time.deltaTime*3f;
 
 				if(moveVec.x > tempObj.transform.localPosition.x){
@@ -583,7 +591,7 @@ public class StoryManager : MonoBehaviour {
 		// 캐릭터 오브젝트 찾기
 		private GameObject findCharacter(string characterStr){
 			// Returns null for names not listed; callers skip null entries in the default
-			// placement and in the focus pass.
+			// placement, the entrances and the focus pass.
 			GameObject targetObj = null;
 			if("倉持　瑛太".Equals(characterStr)){
 				targetObj = gObjMans[0];

@@ -128,6 +128,30 @@ public class StoryTests : GameTest
         Assert.Equal("Only if you carry my bag.", story.gObjSelectGroup.transform.FindChild("select_2/txt").GetComponent<UILabel>().text);
     }
 
+    static System.Collections.IEnumerator Then(System.Collections.IEnumerator row, System.Action done) { yield return row; done(); }
+
+    [Fact]
+    public void EntrancesRunToTheirEndLeaveTheFadeAloneAndSkipUnknownNames()
+    {
+        Episode_Event episode = StartEpisode();
+        StoryManager story = Story("scene_episode");
+
+        // A first-part illustration fades in as the background while the next row's men enter.
+        story.OpenIllust(new DialogTable { illust = "illust_b1_date_1" });
+        float secondX = 0f;
+        DialogTable entrance = new DialogTable { tag_type = 1, character_1 = "倉持　瑛太", chrPos_1 = 0, character_2 = "九条　奏", chrPos_2 = 2 };
+        episode.StartCoroutine(Then(story.SetCharacter(entrance), () => secondX = story.gObjMans[1].transform.localPosition.x));
+        Settle(2f);
+        Assert.Equal(200f, secondX);
+        Assert.False(main.Black.activeSelf);
+
+        DialogTable hit = new DialogTable { tag_type = 4, character_1 = "山田　花子", character_2 = "日向　旬" };
+        episode.StartCoroutine(story.SetCharacter(hit));
+        Settle(1f);
+        Assert.True(story.gObjMans[2].activeSelf);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     [Fact]
     public void DateEndMarksTheDateClearedForThatMan()
     {
