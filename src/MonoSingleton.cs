@@ -5,6 +5,7 @@ public abstract class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T
 {
 	#region Members
 	protected static T m_Instance = null;
+	private bool m_IsInit = false;
 	
 	public static T Instance
 	{
@@ -24,7 +25,12 @@ public abstract class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T
 						Debug.LogError("Problem during the creation of " + typeof(T).ToString());
 					}
 				}
-				m_Instance.Init();
+				// Awake may already have run Init on this instance; it runs once.
+				if(!m_Instance.m_IsInit)
+				{
+					m_Instance.m_IsInit = true;
+					m_Instance.Init();
+				}
 			}
 			return m_Instance;
 		}
@@ -42,7 +48,11 @@ public abstract class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T
 			return;
 		}
 
-		Init();
+		if(!m_IsInit)
+		{
+			m_IsInit = true;
+			Init();
+		}
 	}
 	#endregion
 	

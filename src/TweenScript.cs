@@ -50,13 +50,13 @@ public class TweenScript : MonoSingleton<TweenScript> {
 
 	//Position Tween
 	public TweenPosition setTweenPosition(GameObject gameObject, float delay, float duration, Vector3 positionFrom, Vector3 positionTo) {
-		TweenPosition tp = TweenPosition.Begin(gameObject, 0.5f, positionTo);
+		TweenPosition tp = TweenPosition.Begin(gameObject, duration, positionTo);
 		tp.from = positionFrom;
 		tp.delay = delay;
 		return tp;
 	}
 	public TweenPosition setTweenPosition(GameObject gameObject, float delay, float duration, Vector3 positionTo) {
-		TweenPosition tp = TweenPosition.Begin(gameObject, 0.5f, positionTo);
+		TweenPosition tp = TweenPosition.Begin(gameObject, duration, positionTo);
 		tp.delay = delay;
 		return tp;
 	}

@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Each call seeds a new Random from the clock, so calls within the same tick return the same
-/// value.
+/// One Random, seeded from the clock on first use, serves every call, so calls in quick
+/// succession still differ.
 /// </summary>
 public sealed class iRandom
 {
@@ -11,10 +11,16 @@ public sealed class iRandom
     {
     }
 
+    static System.Random sRandom = null;
+
     public static System.Random Random()
     {
-        int iseed = unchecked((int)DateTime.Now.Ticks);
-        return new System.Random(iseed);
+        if (sRandom == null)
+        {
+            int iseed = unchecked((int)DateTime.Now.Ticks);
+            sRandom = new System.Random(iseed);
+        }
+        return sRandom;
     }
 
     public static int Range(int start, int end)

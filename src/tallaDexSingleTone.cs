@@ -30,13 +30,26 @@ public class tallaDexSingleTone<T> : MonoBehaviour where T : MonoBehaviour
 		}
 	}
 	
+	// Awake does not run again when the object is enabled again, so the instance that OnDisable
+	// cleared is restored here.
+	protected virtual void OnEnable()
+	{
+		if (tallaDexSingleTone<T>.s_instance == null)
+		{
+			tallaDexSingleTone<T>.s_instance = GetComponent<T>();
+		}
+	}
+	
+	// Only the instance itself clears it; a duplicate that Awake destroys leaves it alone.
 	protected virtual void OnDisable()
 	{
-		tallaDexSingleTone<T>.s_instance = null;
+		if (tallaDexSingleTone<T>.s_instance == this)
+			tallaDexSingleTone<T>.s_instance = null;
 	}
 	
 	protected virtual void OnDestroy()
 	{
-		tallaDexSingleTone<T>.s_instance = null;
+		if (tallaDexSingleTone<T>.s_instance == this)
+			tallaDexSingleTone<T>.s_instance = null;
 	}
 }
