@@ -359,6 +359,10 @@ public class BecomeAdPlugin : MonoBehaviour {
 		IOSSocialManager.OnTwitterPostResult += HandleOnTwitterPostResult;		
 	}
 	
+	void OnDestroy () {
+		IOSSocialManager.OnTwitterPostResult -= HandleOnTwitterPostResult;
+	}
+	
 	
 	public void showToast(string ment) {
 		if( isInitSuccess == false )

@@ -44,6 +44,11 @@ public class BecomeVideoAds : MonoBehaviour {
 		
 	}
 	
+	void OnDestroy () {
+		SmaAdVideoPlugin.onSmaAdVideoPlayComplete -= OnSmaAdVideoPlayComplete;
+		SmaAdVideoPlugin.onSmaAdVideoCanPlayVideo -= OnSmaAdVideoCanPlayVideo;
+	}
+	
 	public void showUnityAd(bool _isMultiAd = false)
 	{	
 		

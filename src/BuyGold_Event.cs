@@ -11,6 +11,8 @@ public class BuyGold_Event : EventManager
 
 	void OnEnable()
 	{
+		// Each opening starts with no button pressed.
+		mBtnClickFlag = false;
 		setBillingItemData();
 	}
 

@@ -31,7 +31,7 @@ public class CameraShake : MonoBehaviour
 			pos.y = Random.Range( -shakeSense, shakeSense);
 			pos.z = Random.Range( -shakeSense, shakeSense);
 			
-			transform.localPosition += pos;
+			transform.localPosition = myLocalPosition + pos;
 			
 			yield return new WaitForEndOfFrame();
 		}

@@ -490,12 +490,12 @@ public class Episode_Event : Scene
 					continue;
 				}
 
-				// An end row reached during the skip finishes the scene at once; PlayStoryData
-				// still starts afterwards and hits the same end row.
+				// An end row reached during the skip finishes the scene at once, and no row is
+				// played after it.
 				if (10 == mList_story[i].end)
 				{
 					storyEnd();
-					break;
+					return;
 				}
 
 				if (!string.Empty.Equals(mList_story[i].background))

@@ -969,6 +969,11 @@ public class Home_Event : Scene
             IsTwitterAuntifivated = true;
             TwitterSend();
         }
+        else
+        {
+            // A failed or cancelled login shows the share button that TwitterSend hid again.
+            m_TwitterButton[(int)m_TwitterUploadType].SetActive(true);
+        }
     }
 
     public void OnMyItemTwitterUpload()

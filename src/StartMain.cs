@@ -407,7 +407,9 @@ public class StartMain : MonoSingleton<StartMain>
 			return;
 		string strTime = itemArray["servertime"].str;
 		serverTime = strTime;
-		// Starts a one-second clock that keeps serverTime current between fetches.
+		// Starts a one-second clock that keeps serverTime current between fetches; a clock from an
+		// earlier reply is stopped first.
+		CancelInvoke("serverTimeClock");
 		InvokeRepeating("serverTimeClock", 0, 1);
 	}
 	

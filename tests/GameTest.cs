@@ -22,15 +22,6 @@ public abstract class GameTest : IDisposable
         Episode_Event.mNowSceneData = default(Episode_Event.SCENE_DATA);
         ForgetDownloadedBundles();
         FenrivikBilling.productList.Clear();
-        // Plug-ins whose handlers the game never removes: a new start has none.
-        ClearStaticEvents(typeof(SmaAdVideoPlugin));
-        ClearStaticEvents(typeof(IOSSocialManager));
-    }
-
-    static void ClearStaticEvents(Type type)
-    {
-        foreach (var field in type.GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static))
-            if (typeof(Delegate).IsAssignableFrom(field.FieldType)) field.SetValue(null, null);
     }
 
     /// <summary>Sets a private static flag of a game class (state that lives as long as the app).</summary>
