@@ -63,7 +63,12 @@ namespace StandInServer
                 try { context = listener.GetContext(); }
                 catch (Exception) { return; }
                 try { Handle(context); }
-                catch (Exception ex) { Reply(context, 500, "text/plain", ex.Message); }
+                catch (Exception ex)
+                {
+                    // A reply that Dispose or the client cut off is dropped, not left to end the process.
+                    try { Reply(context, 500, "text/plain", ex.Message); }
+                    catch (Exception) { }
+                }
             }
         }
 
