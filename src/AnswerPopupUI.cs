@@ -1,20 +1,12 @@
 using UnityEngine;
 
-// Token: 0x02000410 RID: 1040
 public class AnswerPopupUI : MonoBehaviour
 {
-	// Token: 0x0600130A RID: 4874 RVA: 0x0005C36E File Offset: 0x0005A56E
-	public AnswerPopupUI()
-	{
-	}
-
-	// Token: 0x0600130B RID: 4875 RVA: 0x0005C376 File Offset: 0x0005A576
 	private void OnEnable()
 	{
 		this.checkAnswer();
 	}
 
-	// Token: 0x0600130C RID: 4876 RVA: 0x0005C380 File Offset: 0x0005A580
 	public void checkAnswer()
 	{
 		for (int i = 0; i < this.gObjLock.Length; i++)
@@ -30,9 +22,7 @@ public class AnswerPopupUI : MonoBehaviour
 		}
 	}
 
-	// Token: 0x04000C3F RID: 3135
 	public GameObject[] gObjPirce;
 
-	// Token: 0x04000C40 RID: 3136
 	public GameObject[] gObjLock;
 }

@@ -1,21 +1,13 @@
 using UnityEngine;
 
-// Token: 0x0200025D RID: 605
 public class Episode_SelectGroup : MonoBehaviour
 {
-	// Token: 0x060006BF RID: 1727 RVA: 0x0002CC22 File Offset: 0x0002AE22
-	public Episode_SelectGroup()
-	{
-	}
-
-	// Token: 0x060006C0 RID: 1728 RVA: 0x0002CC3D File Offset: 0x0002AE3D
 	public void SetSelectGroupParam(int menNo, int bestanswerNo)
 	{
 		this.mAnswerMneNo = menNo;
 		this.mBestAnswerNo = bestanswerNo;
 	}
 
-	// Token: 0x060006C1 RID: 1729 RVA: 0x0002CC50 File Offset: 0x0002AE50
 	public void checkAnswer()
 	{
 		// Reset every choice to neutral first, so a group reused for another answer keeps no icon
@@ -52,7 +44,6 @@ public class Episode_SelectGroup : MonoBehaviour
 		}
 	}
 
-	// Token: 0x060006C2 RID: 1730 RVA: 0x0002CD64 File Offset: 0x0002AF64
 	public void defaulSelectGroupUI()
 	{
 		this.gObjAnswer.SetActive(false);
@@ -63,15 +54,11 @@ public class Episode_SelectGroup : MonoBehaviour
 		}
 	}
 
-	// Token: 0x04000655 RID: 1621
 	public GameObject gObjAnswer;
 
-	// Token: 0x04000656 RID: 1622
 	public GameObject[] gObjSelects;
 
-	// Token: 0x04000657 RID: 1623
 	private int mAnswerMneNo;
 
-	// Token: 0x04000658 RID: 1624
 	private int mBestAnswerNo;
 }
