@@ -1224,11 +1224,11 @@ public class Episode_Event : Scene
 
 	void girlLookChange()
 	{
-		int eyebrow = 1;
-		int hlen = 1;
-		int clothesHair = 1;
-		int clothes = 1;
-		int hair = 1;
+		int makeupNo = 1;
+		int hairNo = 1;
+		int clothesTopNo = 1;
+		int clothesPantsNo = 1;
+		int accessoryNo = 1;
 
 		for (int i = 1; i <= 5; i++)
 		{
@@ -1244,32 +1244,32 @@ public class Episode_Event : Scene
 			{
 			case 1:
 				{
-					hair = value;
+					accessoryNo = value;
 					break;
 				}
 			case 2:
 				{
-					clothesHair = value;
+					clothesTopNo = value;
 					break;
 				}
 			case 3:
 				{
-					clothes = value;
+					clothesPantsNo = value;
 					break;
 				}
 			case 4:
 				{
-					eyebrow = value;
+					makeupNo = value;
 					break;
 				}
 			case 5:
 				{
-					hlen = value;
+					hairNo = value;
 					break;
 				}
 			}
 		}
 
-		gObjGirl.GetComponent<Girl>().characterSetting(eyebrow, hlen, clothesHair, clothes, hair);
+		gObjGirl.GetComponent<Girl>().characterSetting(makeupNo, hairNo, clothesTopNo, clothesPantsNo, accessoryNo);
 	}
 }

@@ -845,11 +845,11 @@ public class Home_Event : Scene
 	
 	public void girlLookChange()
 	{
-		int topId    = 1;
-		int hairId   = 1;
-		int bottomId = 1;
-		int shoesId  = 1;
-		int setId    = 1;
+		int makeupNo       = 1;
+		int hairNo         = 1;
+		int clothesTopNo   = 1;
+		int clothesPantsNo = 1;
+		int accessoryNo    = 1;
 		
 		for(int i= 1; i <= 5; i++)
 		{
@@ -861,19 +861,19 @@ public class Home_Event : Scene
 			switch(i)
 			{
 			case 1:
-				setId 		= itemNo;
+				accessoryNo    = itemNo;
 				break;
 			case 2:
-				bottomId  	= itemNo;
+				clothesTopNo   = itemNo;
 				break;
 			case 3:
-				shoesId 	= itemNo;
+				clothesPantsNo = itemNo;
 				break;
 			case 4:
-				topId 		= itemNo;
+				makeupNo       = itemNo;
 				break;
 			case 5:
-				hairId 		= itemNo;
+				hairNo         = itemNo;
 				break;
 			default:
 				break;
@@ -882,19 +882,19 @@ public class Home_Event : Scene
 		
 		// ポップアップ画像
 		gObjSetPopupGirl.transform.FindChild("Girl").GetComponent<Girl>().characterSetting(
-			topId,    // top
-			hairId,   // hair
-			bottomId, // bottom
-			shoesId,  // skirts
-			setId     // acc
+			makeupNo,
+			hairNo,
+			clothesTopNo,
+			clothesPantsNo,
+			accessoryNo
 			);
 		// 本体
 		gObjGirl.GetComponent<Girl>().characterSetting(
-			topId,    // top
-			hairId,   // hair
-			bottomId, // bottom
-			shoesId,  // skirts
-			setId     // acc
+			makeupNo,
+			hairNo,
+			clothesTopNo,
+			clothesPantsNo,
+			accessoryNo
 			);
 	}
 
