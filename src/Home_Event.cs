@@ -404,7 +404,7 @@ public class Home_Event : Scene
                     return;
                 }
 				// セットアイテムの購入時、個別アイテムを購入済みの場合は購入不可
-				else if(itemNo == 6 && checkSetItem(setNo))
+				else if(itemNo == SET_ITEM && checkSetItem(setNo))
 				{
 					string desc = Localization.Get("SETITEM-DESC");
 					MonoSingleton<Popup>.Instance.OpenPopUP("Notice", desc);
@@ -423,7 +423,7 @@ public class Home_Event : Scene
 			else if(gui.transform.FindChild("btn").FindChild("put_on").gameObject.activeSelf)
 			{
 				// セットアイテムの場合
-				if(itemNo == 6)
+				if(itemNo == SET_ITEM)
 				{
 					setEquipAndStripItem(1, setNo);
 					return;
@@ -435,7 +435,7 @@ public class Home_Event : Scene
 			else if(gui.transform.FindChild("btn").FindChild("strip").gameObject.activeSelf)
 			{
 				// セットアイテムの場合
-				if(itemNo == 6)
+				if(itemNo == SET_ITEM)
 				{
 					// Stripping the set clears all five slots, whatever set each slot is wearing.
 					setEquipAndStripItem(2);
