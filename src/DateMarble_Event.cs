@@ -297,7 +297,7 @@ public class DateMarble_Event : Scene
 	
 	IEnumerator  MoveMarker(GameObject moveToObj)
 	{
-		float fff = 0.0f;
+		float moveRatio = 0.0f;
 		Vector3 startVec = gObjMarker.transform.localPosition;
 		Vector3 moveToVec = moveToObj.transform.localPosition;
 		
@@ -322,7 +322,7 @@ public class DateMarble_Event : Scene
 		while (true) {
 			// Advances 2 per second, so one hop takes about half a second. Slerp clamps at 1, so
 			// the marker reaches the target.
-			fff += 2.0f * Time.deltaTime;
+			moveRatio += 2.0f * Time.deltaTime;
 			float tempVec = Vector3.Distance(gObjMarker.transform.position, moveToObj.transform.position);
 			
 			// The arc pivots one unit below the midpoint, so the marker hops up and over.
@@ -337,7 +337,7 @@ public class DateMarble_Event : Scene
 			Vector3 riseRelCenter = startVec - center;
 			Vector3 setRelCenter = moveToVec - center;
 			
-			gObjMarker.transform.localPosition = Vector3.Slerp(riseRelCenter, setRelCenter, fff);
+			gObjMarker.transform.localPosition = Vector3.Slerp(riseRelCenter, setRelCenter, moveRatio);
 			gObjMarker.transform.localPosition += center;
 			
 			yield return new WaitForEndOfFrame();

@@ -193,7 +193,7 @@ public class Episode_Event : Scene
 			}
 			fileName = "Vacation";
 
-			int tweetLookCount = 0;
+			int ownedItemCount = 0;
 			// Counts the owned girl items across sets 1 to 6, five items each. Two or more choose
 			// the first vacation story.
 			for (int i = 1; i <= 6; i++)
@@ -208,12 +208,12 @@ public class Episode_Event : Scene
 
 					if (MonoSingleton<PlayerPrefsManager>.Instance.getPrefsBoolean(tmpKeyStr))
 					{
-						tweetLookCount++;
+						ownedItemCount++;
 					}
 				}
 			}
 
-			if (2 <= tweetLookCount)
+			if (2 <= ownedItemCount)
 			{
 				dataKey = "look_story1";
 			}
@@ -989,12 +989,11 @@ public class Episode_Event : Scene
 				MonoSingleton<StartMain>.Instance.findEveryDay(keyStr);
 
 			//Text Setting
-			string name = StartMain.USER_NAME;
 			// Page numbers index the talk lines directly, so each set needs at least five entries,
 			// 0 to 4.
-			string Str = mEveryDayTalk[pageNo];
-			Str = Str.Replace("USER_NAME", name);
-			gObjEverydayPanel.transform.FindChild("contents").FindChild("comment").GetComponent<UILabel>().text = Str;
+			string text = mEveryDayTalk[pageNo];
+			text = text.Replace("USER_NAME", StartMain.USER_NAME);
+			gObjEverydayPanel.transform.FindChild("contents").FindChild("comment").GetComponent<UILabel>().text = text;
 		}
 	}
 	
@@ -1172,11 +1171,11 @@ public class Episode_Event : Scene
 				MonoSingleton<PlayerPrefsManager>.Instance.EPISODE_PLAY_COUNT, 
 				episodePlayCount);
 
-			string everyDayEpisodeStr = MonoSingleton<Strings>.Instance.sbBuilder().AppendFormat(
+			string endingManKey = MonoSingleton<Strings>.Instance.sbBuilder().AppendFormat(
 				"{0}_{1}", 
 				MonoSingleton<PlayerPrefsManager>.Instance.ENDING_MAN, 
 				mDataManNo - 1).ToString();
-			MonoSingleton<PlayerPrefsManager>.Instance.setPrefsBoolean(everyDayEpisodeStr, true);
+			MonoSingleton<PlayerPrefsManager>.Instance.setPrefsBoolean(endingManKey, true);
 
 			// The player's progress is reset after the play count and ending flag are saved;
 			// whether those keys survive the reset depends on dataReset.

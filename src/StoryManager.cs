@@ -512,9 +512,9 @@ public class StoryManager : MonoBehaviour {
 
 		//캐릭터 움직임
 		IEnumerator CharacterMove(GameObject charObj, Vector3 moveVec){
-			// fff is the Lerp fraction; it grows at 3 per second, so a move takes about 1/3 s. The
-			// move stops once x reaches or passes the target.
-			float fff = 0f;
+			// moveRatio is the Lerp fraction; it grows at 3 per second, so a move takes about 1/3 s.
+			// The move stops once x reaches or passes the target.
+			float moveRatio = 0f;
 			int round = mMoveRound;
 
 			GameObject tempObj = charObj;
@@ -522,21 +522,21 @@ public class StoryManager : MonoBehaviour {
 
 			while(true){
 				if(round != mMoveRound) yield break;
-				fff += Time.deltaTime*3f;
+				moveRatio += Time.deltaTime*3f;
 
 				if(moveVec.x > tempObj.transform.localPosition.x){
 					if(tempObj.transform.localPosition.x >= moveVec.x){
-						fff = 0f;
+						moveRatio = 0f;
 						yield break;
 					}
 				}else{
 					if(tempObj.transform.localPosition.x <= moveVec.x){
-						fff = 0f;
+						moveRatio = 0f;
 						yield break;
 					}
 				}
 
-				tempObj.transform.localPosition = Vector3.Lerp(nowVec, moveVec, fff);
+				tempObj.transform.localPosition = Vector3.Lerp(nowVec, moveVec, moveRatio);
 				yield return new WaitForEndOfFrame();
 			}
 		}
