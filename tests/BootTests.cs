@@ -4,7 +4,7 @@ using StandInServer;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 1: the boot, from the main scene to the title screen, against the stand-in server.</summary>
+/// <summary>The boot, from the main scene to the title screen, against the stand-in server.</summary>
 public class BootTests : GameTest
 {
     MainScene Boot(string serverUrl)

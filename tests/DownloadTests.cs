@@ -5,7 +5,7 @@ using StandInServer;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 4: the resource download from the stand-in server, the find* lookups and the cache.</summary>
+/// <summary>The resource download from the stand-in server, the find* lookups and the cache.</summary>
 public class DownloadTests : GameTest
 {
     MainScene main;

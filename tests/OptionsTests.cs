@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 18: options and sound.</summary>
+/// <summary>Options and sound.</summary>
 public class OptionsTests : GameTest
 {
     readonly MainScene main;

@@ -130,7 +130,7 @@ public class RewardTests : GameTest
     }
 }
 
-/// <summary>Job 20: analytics and the offerwall.</summary>
+/// <summary>Analytics and the offerwall.</summary>
 public class AnalyticsTests : GameTest
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 21: the saved-data store with its AES encryption.</summary>
+/// <summary>The saved-data store with its AES encryption.</summary>
 public class SavedDataTests : GameTest
 {
     [Fact]

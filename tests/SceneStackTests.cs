@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 2: the scene stack and the back key.</summary>
+/// <summary>The scene stack and the back key.</summary>
 public class SceneStackTests : GameTest
 {
     readonly Dictionary<string, int> loads = new Dictionary<string, int>();

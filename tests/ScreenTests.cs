@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 3: the title screen's attendance, ad count and first-play rules.</summary>
+/// <summary>The title screen's attendance, ad count and first-play rules.</summary>
 public class TitleScreenTests : ScreenTest
 {
     Intro_Main Title() { return Open<Intro_Main>("scene_intro_main", () => new GameObject("scene_intro_main", typeof(Intro_Main))); }
@@ -45,7 +45,7 @@ public class TitleScreenTests : ScreenTest
     }
 }
 
-/// <summary>Job 6: home and wardrobe.</summary>
+/// <summary>Home and wardrobe.</summary>
 public class HomeTests : ScreenTest
 {
     Home_Event OpenHome() { return Open<Home_Event>("scene_home", ScreenRig.Home); }
@@ -309,7 +309,7 @@ public class HomeTests : ScreenTest
     }
 }
 
-/// <summary>Job 7: episode select.</summary>
+/// <summary>Episode select.</summary>
 public class EpisodeSelectTests : ScreenTest
 {
     Episode_Select_Event OpenSelect() { return Open<Episode_Select_Event>("scene_episode_select", ScreenRig.EpisodeSelect); }
@@ -369,7 +369,7 @@ public class EpisodeSelectTests : ScreenTest
     }
 }
 
-/// <summary>Job 9: the date board.</summary>
+/// <summary>The date board.</summary>
 public class DateBoardTests : ScreenTest
 {
     DateMarble_Event OpenBoard() { return Open<DateMarble_Event>("scene_date_marble", ScreenRig.DateMarble); }
@@ -504,7 +504,7 @@ public class DateBoardTests : ScreenTest
     }
 }
 
-/// <summary>Job 10: everyday comics.</summary>
+/// <summary>Everyday comics.</summary>
 public class EverydayTests : ScreenTest
 {
     [Fact]
@@ -536,7 +536,7 @@ public class EverydayTests : ScreenTest
     }
 }
 
-/// <summary>Job 11: the album.</summary>
+/// <summary>The album.</summary>
 public class AlbumTests : ScreenTest
 {
     Elbum_Event OpenAlbum()
@@ -629,7 +629,7 @@ public class AlbumTests : ScreenTest
     }
 }
 
-/// <summary>Job 12: ending select.</summary>
+/// <summary>Ending select.</summary>
 public class EndingSelectTests : ScreenTest
 {
     [Fact]

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 22: sharing on the story scene, saved images, and the label and iOS message helpers.</summary>
+/// <summary>Sharing on the story scene, saved images, and the label and iOS message helpers.</summary>
 public class SharingTests : GameTest
 {
     readonly MainScene main;
@@ -104,7 +104,7 @@ public class SharingTests : GameTest
     }
 }
 
-/// <summary>Job 23: the SDK sample panels run under the stand-ins.</summary>
+/// <summary>The SDK sample panels run under the stand-ins.</summary>
 public class SampleTests : GameTest
 {
     [Fact]
