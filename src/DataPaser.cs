@@ -29,7 +29,7 @@ public class DataPaser : MonoSingleton<DataPaser>
         // Reads "DataXML/folder/fileName" and replaces the dialog table held by DataInfo.
         string fullName = MonoSingleton<Strings>.Instance.sbBuilder().AppendFormat("DataXML/{0}/{1}", folder, fileName).ToString();
 
-        List<DialogTable> dialogTable = (List<DialogTable>)XmlParser.Read<DialogTable>(fullName);
+        List<DialogTable> dialogTable = XmlParser.Read<DialogTable>(fullName);
         MonoSingleton<DataInfo>.Instance.setDialogTableList(dialogTable);
     }
 

@@ -38,7 +38,7 @@ public class Home_MyItem : ItemUnit
 		else
 			RewardMoney = m_RewardGoldValue;
 
-		m_RewardGoldLabel.text = RewardMoney.ToString(); ;
+		m_RewardGoldLabel.text = RewardMoney.ToString();
 
 		m_TwitterObj.SetActive (true);
 	}
@@ -48,11 +48,11 @@ public class Home_ManItem : ItemUnit
 {
 	public void SetItemInfo(int _manNo, int _itemNo)
 	{
-		string item_1 = Strings.Instance.MAN_NAME [_manNo-1];
+		string manName = Strings.Instance.MAN_NAME [_manNo-1];
 		// Unlike the man number, the look number indexes the table directly with no minus one.
-		string item_2 = Strings.Instance.MAN_LOOK_NAME [_itemNo];
+		string lookName = Strings.Instance.MAN_LOOK_NAME [_itemNo];
 
-		m_RewardGoldLabel.text = m_RewardGoldValue.ToString(); ;
+		m_RewardGoldLabel.text = m_RewardGoldValue.ToString();
 		
 		m_TwitterObj.SetActive (true);
 	}

@@ -32,7 +32,7 @@ public class LoadAsset_Event : Scene
 		changeNo++;
 		
 		if(changeNo >= m_BGtexture.Length)
-			changeNo = 0;;
+			changeNo = 0;
 	}
 
 	private void SetBGVisible(bool _visibl)

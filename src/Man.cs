@@ -40,19 +40,19 @@ public class Man: MonoBehaviour {
 
             // Clothes numbers are zero-based here; man 2 with clothes 0 loads "b2_d1" and
             // "b2_out_1".
-            string newName = MonoSingleton<Strings>.Instance.sbBuilder().AppendFormat("b{0}_d{1}"
+            string clothesName = MonoSingleton<Strings>.Instance.sbBuilder().AppendFormat("b{0}_d{1}"
                 , manNo 
                 , (clothesNo + 1)
             ).ToString();
 
-            string newName2 = MonoSingleton<Strings>.Instance.sbBuilder().AppendFormat("b{0}_out_{1}"
+            string blackName = MonoSingleton<Strings>.Instance.sbBuilder().AppendFormat("b{0}_out_{1}"
                 , manNo 
                 , (clothesNo + 1)
             ).ToString();
 
-            clothes.GetComponent<UI2DSprite>().sprite2D = MonoSingleton<ResourceManager>.Instance.GetSpriteRes(folderPath, newName);
+            clothes.GetComponent<UI2DSprite>().sprite2D = MonoSingleton<ResourceManager>.Instance.GetSpriteRes(folderPath, clothesName);
             if (black != null) {
-                black.GetComponent<UI2DSprite>().sprite2D = MonoSingleton<ResourceManager>.Instance.GetSpriteRes(folderPath, newName2);
+                black.GetComponent<UI2DSprite>().sprite2D = MonoSingleton<ResourceManager>.Instance.GetSpriteRes(folderPath, blackName);
             }
         } else {
             if(black != null) {
