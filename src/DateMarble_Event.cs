@@ -323,13 +323,13 @@ public class DateMarble_Event : Scene
 			// Advances 2 per second, so one hop takes about half a second. Slerp clamps at 1, so
 			// the marker reaches the target.
 			moveRatio += 2.0f * Time.deltaTime;
-			float tempVec = Vector3.Distance(gObjMarker.transform.position, moveToObj.transform.position);
+			float distance = Vector3.Distance(gObjMarker.transform.position, moveToObj.transform.position);
 			
 			// The arc pivots one unit below the midpoint, so the marker hops up and over.
 			Vector3 center = (startVec + moveToVec) * 0.5F;
 			center -= new Vector3(0, 1, 0);
 			
-			if (tempVec < 0.001f) { 
+			if (distance < 0.001f) { 
 				StartCoroutine("CheckArrival", moveToObj);
 				break; 
 			}
