@@ -1006,7 +1006,9 @@ public class Episode_Event : Scene
 			mSelectDateNo).ToString();
 		MonoSingleton<PlayerPrefsManager>.Instance.setPrefsBoolean(keyStr, true);
 
-		// Progress moves on only for a date played from the board, not for a replay from the album.
+		// After a date, the player returns home when coming from the date board, or goes back when
+		// coming from the album. Progress moves on only for a date played from the board, not for
+		// a replay from the album.
 		if ("scene_date_marble".Equals(mJoinSceneName))
 		{
 			mEpisodeNo++;
@@ -1020,12 +1022,7 @@ public class Episode_Event : Scene
 			MonoSingleton<PlayerPrefsManager>.Instance.setPrefsBoolean(
 				MonoSingleton<PlayerPrefsManager>.Instance.DATE_MARBLE_GOLD,
 				false);
-		}
 
-		// After a date, the player returns home when coming from the date board, or goes back when
-		// coming from the album.
-		if ("scene_date_marble".Equals(mJoinSceneName))
-		{
 			MonoSingleton<SceneManager>.Instance.action(
 				SceneManager.ACTION.ACTION_POPFORNAME, 
 				"scene_home", 
